@@ -1,0 +1,16 @@
+namespace RDMLib
+{
+    public static class RDMEnums
+    {
+        /// <summary>
+        /// Selects how a queued package is handled; None marks no package kind.
+        /// </summary>
+        public enum SendPackageType
+        {
+            RDM,
+            DMX,
+            Discovery,
+            None
+        }
+    }
+}

@@ -1,0 +1,130 @@
+using System;
+using System.Globalization;
+using EvdeDor.Models.Interfaces;
+using ELVABEXModels.Extensions;
+
+namespace EvdeDor.Models.Groups
+{
+    internal class CTC
+    {
+        ICTC device;
+
+        public CTC(ICTC dev)
+        {
+            device = dev;
+        }
+
+        /// <summary>
+        /// Returns a double percentage when the channel is in CTCRange, the matching CTCFunction
+        /// when it is in a function range, otherwise null.
+        /// </summary>
+        public object CTCValue
+        {
+            get
+            {
+                byte cval = device.Device.GetChannel(device.CTCChannel);
+                // CTCRange is checked before the function ranges, so any overlap goes to the
+                // percentage.
+                if (cval >= ((ICTC)device).CTCRange.Item1 && cval <= ((ICTC)device).CTCRange.Item2)
+                {
+                    return ExtensionMap.Map(cval, ((ICTC)device).CTCRange.Item1, ((ICTC)device).CTCRange.Item2, 0.0, 100.0);
+                }
+                else
+                {
+                    foreach (CTCFunction ctcFunction in ((ICTC)device).CTCFunctions)
+                    {
+                        if (cval >= ctcFunction.Range.Item1 && cval <= ctcFunction.Range.Item2)
+                        {
+                            return ctcFunction;
+                        }
+                    }
+                }
+                return null;
+            }
+            set
+            {
+                // Numeric values are mapped from 0-100 into CTCRange, and the conversion uses a
+                // fixed culture so that it does not depend on locale.
+                if (value is IConvertible)
+                {
+                    byte newCVal = (byte)ExtensionMap.Map(((IConvertible)value).ToDouble(new CultureInfo("EN-US")), 0, 100, ((ICTC)device).CTCRange.Item1, ((ICTC)device).CTCRange.Item2);
+                    device.Device.SetChannel(device.CTCChannel, newCVal);
+                }
+                if (value is CTCFunction)
+                {
+                    CTCFunction cf = value as CTCFunction;
+                    // Writes the midpoint of the function's range, so range 10-20 writes 15, and
+                    // the getter maps it back to that function.
+                    device.Device.SetChannel(device.CTCChannel, (byte)(cf.Range.Item1 + (cf.Range.Item2 - cf.Range.Item1) / 2f));
+                }
+                if (value is CTCFadingFunction)
+                {
+                    CTCFadingFunction cff = value as CTCFadingFunction;
+                    cff.fadingValues = new CTCFadingFunction.FadingValues()
+                    {
+                        StartValue = cff.Range.Item1,
+                        EndValue = cff.Range.Item2,
+                        StepSize = (float)((cff.Range.Item2 - cff.Range.Item1) / (cff.DurationSeconds / (1.0 / FadingUpdateRatems))),
+                        CurrentStep = 0
+                    };
+                    // Each assignment starts a new timer, and earlier timers are not stopped here.
+                    aTimer = new System.Timers.Timer(100);
+                    aTimer.Elapsed += OnTimedEvent;
+                    aTimer.AutoReset = true;
+                    aTimer.Enabled = true;
+            }
+        }
+        }
+        private System.Timers.Timer aTimer;
+        int FadingUpdateRatems = 100;
+        private void OnTimedEvent(Object source, System.Timers.ElapsedEventArgs e)
+        {
+
+            // The current value is read back from the channel each tick, so this is null unless
+            // the channel lies in a CTCFadingFunction's range.
+            CTCFadingFunction fun = CTCValue as CTCFadingFunction;
+            byte stepSize = (byte)(255 + fun.fadingValues.CurrentStep);
+            fun.fadingValues.CurrentStep += (int)fun.fadingValues.StepSize;
+            device.Device.SetChannel(device.CTCChannel, stepSize);
+            System.Console.Write(stepSize);
+            if (stepSize > fun.fadingValues.EndValue)
+            {
+                aTimer.Stop();
+            }
+        }
+    }
+    /// <summary>
+    /// Class that holds the value of a color temperate channel function. Name aswell as min & max range of the function.
+    /// </summary>
+    public class CTCFunction
+    {
+        /// <summary>
+        /// Name of the color temperature function.
+        /// </summary>
+        public string Name { get; set; }
+        /// <summary>
+        /// Min and Max value for the function
+        /// </summary>
+        public (byte, byte) Range { get; set; }
+
+    }
+    /// <summary>
+    /// Class that holds min and max value for the CTC range including duration time.
+    /// </summary>
+    public class CTCFadingFunction : CTCFunction
+    {
+        /// <summary>
+        /// Duration of the CTC fading in Seconds.
+        /// </summary>
+        public int DurationSeconds { get; set; }
+        public FadingValues fadingValues { get; set; }
+        public class FadingValues
+        {
+            public int StartValue { get; set; }
+            public int EndValue { get; set; }
+            public int CurrentStep { get; set; }
+
+            public float StepSize { get; set; }
+        }
+    }
+}
