@@ -1,6 +1,3 @@
-using L_3_Configuration_Tool.Queue;
-using L_3_Configuration_Tool.Views.Pages;
-using MahApps.Metro.Controls.Dialogs;
 using EvdeDor.Models;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Models.Products;

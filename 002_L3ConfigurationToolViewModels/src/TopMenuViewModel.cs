@@ -1,8 +1,6 @@
 using L_3_Configuration_Tool.Commands;
-using L_3_Configuration_Tool.Helpers;
 using L_3_Configuration_Tool.ViewModels.Quick_Color;
 using EvdeDor.Models;
-using EvdeDor.Models.Funtions;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Models.Products;

@@ -151,12 +151,15 @@ namespace RDMLib.Packages
             return messageReturn.ToArray();
         }
     }
+}
 
+namespace RDMLib
+{
     /// <summary>
     /// Command classes, parameter IDs and response types used to fill MessageDataBlock; the numeric
     /// values are written to the wire, so they must not be renumbered.
     /// </summary>
-    internal class RDMEnums
+    public static partial class RDMEnums
     {
         internal enum RDM_CommandClass
         {

@@ -1,5 +1,4 @@
 using L_3_Configuration_Tool.Commands;
-using MahApps.Metro.Controls;
 using EvdeDor.Models;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Models.Products;

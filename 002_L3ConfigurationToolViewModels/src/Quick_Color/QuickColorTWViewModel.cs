@@ -1,5 +1,4 @@
 using L_3_Configuration_Tool.Commands;
-using L_3_Configuration_Tool.Models;
 using EvdeDor.Models;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;

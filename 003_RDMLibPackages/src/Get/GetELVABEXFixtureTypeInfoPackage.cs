@@ -1,4 +1,4 @@
-using RDMLib.RDMEnums;
+using static RDMLib.RDMEnums;
 using System;
 using System.Linq;
 using System.Text;

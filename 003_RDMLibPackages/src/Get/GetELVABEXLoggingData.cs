@@ -1,5 +1,5 @@
 using RDMLib.Models;
-using RDMLib.RDMEnums;
+using static RDMLib.RDMEnums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

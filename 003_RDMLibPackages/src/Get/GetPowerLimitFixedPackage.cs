@@ -1,4 +1,4 @@
-using RDMLib.RDMEnums;
+using static RDMLib.RDMEnums;
 
 namespace RDMLib.Packages.Get
 {

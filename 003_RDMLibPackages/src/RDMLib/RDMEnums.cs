@@ -1,6 +1,6 @@
 namespace RDMLib
 {
-    public static class RDMEnums
+    public static partial class RDMEnums
     {
         /// <summary>
         /// Selects how a queued package is handled; None marks no package kind.

@@ -31,7 +31,7 @@ namespace RDMLib
         /// </summary>
         static RDMLib()
         {
-            controller = new FTDI_Controller.Controller(FTDI_Controller.Controller.ControllerType.USB);
+            controller = new FTDI_Controller.Controller(FTDI_Controller.Controller.ControllerType.RDM);
 
             Writer = new Writer.WriterQueue();
             Reader = new Reader.ReaderQueue();

@@ -17,7 +17,7 @@ namespace EvdeDor.Models.Groups
             // The same log-out package is queued five times without waiting for any reply.
             for (int i = 0; i < 5; i++)
             {
-                RDMLib.Writer.PushToQueue(sclp);
+                RDMLib.RDMLib.Writer.PushToQueue(sclp);
             }
         }
     }

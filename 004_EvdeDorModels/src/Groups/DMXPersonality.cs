@@ -1,3 +1,4 @@
+using static RDMLib.RDMLib;
 using RDMLib;
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;

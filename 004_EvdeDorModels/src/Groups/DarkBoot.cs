@@ -1,3 +1,4 @@
+using static RDMLib.RDMLib;
 using RDMLib;
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;
@@ -34,7 +35,7 @@ namespace EvdeDor.Models.Groups
         private void DarkBootEnableUpdate() 
         {
             GetDarkBootPackage darkBootEnableGetPackage = new GetDarkBootPackage(dev.RDMDevice.UID);
-            darkBootEnableGetPackage = darkBootEnableGetPackage.SendAndRecievePackage<GetDarkBootPackage>(200, 10);
+            darkBootEnableGetPackage = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetDarkBootPackage>(darkBootEnableGetPackage, 200, 10);
             if (darkBootEnableGetPackage == null)
             {
                 this._darkBootEnabled = null;
@@ -55,7 +56,7 @@ namespace EvdeDor.Models.Groups
                     return this._darkBootEnabled;
                 }
                 GetDarkBootPackage darkBootEnableGetPackage = new GetDarkBootPackage(dev.RDMDevice.UID);
-                darkBootEnableGetPackage = darkBootEnableGetPackage.SendAndRecievePackage<GetDarkBootPackage>(200, 10);
+                darkBootEnableGetPackage = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetDarkBootPackage>(darkBootEnableGetPackage, 200, 10);
                 if (darkBootEnableGetPackage == null)
                 {
                     this._darkBootEnabled = null;

@@ -28,7 +28,7 @@ namespace EvdeDor.Models.Groups
         private uint GetDeviceHours() 
         {
             GetDeviceHoursPackage p = new GetDeviceHoursPackage(dev.RDMDevice.UID);
-            p = p.SendAndRecievePackage<GetDeviceHoursPackage>(200, 10);
+            p = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetDeviceHoursPackage>(p, 200, 10);
             if (p == null) 
             {
                 // uint.MaxValue means no reply, not an actual hour count.
@@ -39,7 +39,7 @@ namespace EvdeDor.Models.Groups
         private uint GetLampHours() 
         {
             GetLampHoursPackage p = new GetLampHoursPackage(dev.RDMDevice.UID);
-            p = p.SendAndRecievePackage<GetLampHoursPackage>(200, 10);
+            p = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetLampHoursPackage>(p, 200, 10);
             if (p == null) 
             {
                 return uint.MaxValue;

@@ -1,3 +1,4 @@
+using static RDMLib.RDMLib;
 using System;
 using System.Linq;
 using RDMLib;

@@ -1,3 +1,4 @@
+using static RDMLib.RDMLib;
 using RDMLib;
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;
@@ -36,7 +37,7 @@ namespace EvdeDor.Models.Groups
             GetFanCalibrationPackage p = new GetFanCalibrationPackage(dev.RDMDevice.UID);
             // Returns null when no reply arrives; otherwise it returns the device's fan values as
             // an object.
-            GetFanCalibrationPackage res = p.SendAndRecievePackage<GetFanCalibrationPackage>(200, 10);
+            GetFanCalibrationPackage res = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetFanCalibrationPackage>(p, 200, 10);
             if (res == null)
             {
                 return null;

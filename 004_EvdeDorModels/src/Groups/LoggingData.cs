@@ -1,6 +1,6 @@
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using EvdeDor.Models.Interfaces;
 using System;
 using System.Collections.Generic;

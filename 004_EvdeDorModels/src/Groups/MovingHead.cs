@@ -1,5 +1,5 @@
 using EvdeDor.Models.Interfaces;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using ELVABEXModels.Extensions;
 using System;
 using System.Text;

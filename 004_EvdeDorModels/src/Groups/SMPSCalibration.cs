@@ -1,6 +1,6 @@
 using RDMLib.Packages;
 using RDMLib.Packages.Set;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using EvdeDor.Models.Interfaces;
 
 namespace EvdeDor.Models.Groups

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using RDMLib.Packages;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using ELVABEXModels.Extensions;
 using System;
 

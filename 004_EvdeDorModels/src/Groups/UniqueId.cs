@@ -1,5 +1,5 @@
 using RDMLib.Packages;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;

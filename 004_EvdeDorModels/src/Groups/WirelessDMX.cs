@@ -1,7 +1,7 @@
 using RDMLib.Packages;
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using System;
 
 namespace EvdeDor.Models.Groups

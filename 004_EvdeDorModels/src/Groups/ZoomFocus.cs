@@ -1,5 +1,5 @@
 using ELVABEXModels.Extensions;
-using Device = EvdeDor.Models.Groups.Device;
+using Device = EvdeDor.Models.Device;
 
 namespace EvdeDor.Models.Groups
 {
@@ -8,7 +8,7 @@ namespace EvdeDor.Models.Groups
     /// </summary>
     class ZoomFocus
     {
-        private EvdeDor.Models.Interfaces.IZoomFocus Device;
+        private global::EvdeDor.Models.Interfaces.IZoomFocus Device;
 
         internal ZoomFocus(Interfaces.IZoomFocus dev)
         {

@@ -1,5 +1,5 @@
 using EvdeDor.Models.Groups;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using System.Collections.Generic;
 
 namespace EvdeDor.Models.Interfaces

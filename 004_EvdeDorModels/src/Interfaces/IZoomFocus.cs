@@ -1,4 +1,4 @@
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 
 namespace EvdeDor.Models.Interfaces
 {

@@ -1,11 +1,11 @@
 using RDMLib.Packages;
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,12 +5,11 @@ using EvdeDor.Models;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
-using EvdeDor.Structures.Enums;
-using RDMLib.RDMLib;
+using static EvdeDor.Structures.Enums;
+using static RDMLib.RDMLib;
 using RDMLib.Packages;
 using RDMLib.Packages.Get;
 using RDMLib.Packages.Set;
-using RDMLib.UID;
 using System.Timers;
 using ELVABEXModels;
 
@@ -65,7 +64,7 @@ namespace EvdeDor.Models.Products
         /// Values 5 to 255 form the adjustable color-temperature range. Values 0 to 4 are taken by
         /// the fixed functions in CTCFunctions.
         /// </summary>
-        public (byte start, byte end) CTCRange => (5, 255);
+        public (byte min, byte max) CTCRange => (5, 255);
 
         /// <summary>
         /// 0 selects "5600K" and 1 to 4 select "Raw". These sit just below CTCRange.

@@ -2,7 +2,7 @@ using RDMLib.Packages;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -334,6 +334,16 @@ namespace EvdeDor.Models.Products
         #endregion
 
         #region IWheels
+        /// <summary>
+        /// No file gives the macro wheel's channel. G-4's own layout uses 1 (shutter), 2
+        /// (intensity), 5, 7 and 9 (16-bit red, green, blue), 11 (CTC), 12-15 (pan and tilt) and 17
+        /// (zoom); the colour macro takes 4, the free slot in front of the colour channels.
+        /// </summary>
+        static class ChannelType
+        {
+            public const ushort macro = 4;
+        }
+
         /// <summary>
         /// The macro segments are 5 values wide from 0 to 89, then jump to 245. Values 90 to 244
         /// have no segment.

@@ -28,7 +28,7 @@ namespace EvdeDor.Models.Products
             barndoor = new Barndoor(this);
         }
 
-        public G_4_Barndoors(EvdeDor.Models.Device dev) : this(dev.RDMDevice) { }
+        public G_4_Barndoors(global::EvdeDor.Models.Device dev) : this(dev.RDMDevice) { }
 
         public static G_4_Barndoors GetVirtualDevice()
         {

@@ -4,7 +4,7 @@ using System.Linq;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using RDMLib;
 using RDMLib.Models;
 using RDMLib.Packages;

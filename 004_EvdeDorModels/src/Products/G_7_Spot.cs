@@ -1,13 +1,13 @@
 using RDMLib.Models;
-using RDMLib.RDMLib;
+using static RDMLib.RDMLib;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Device = EvdeDor.Models.Common.Device;
+using Device = EvdeDor.Models.Device;
 
 namespace EvdeDor.Models.Products
 {
@@ -233,7 +233,7 @@ namespace EvdeDor.Models.Products
         /// Values 0 to 200 form the proportional iris span. The bytes above it belong to the
         /// IrisFunctions entries.
         /// </summary>
-        public (byte Start, byte End) IrisRange => (0, 200);
+        public (byte min, byte max) IrisRange => (0, 200);
         public List<IrisFunction> IrisFunctions => new List<IrisFunction>
         {
             new IrisFunction
@@ -258,7 +258,7 @@ namespace EvdeDor.Models.Products
         /// <summary>
         /// The proportional prism span. Values outside it are handled by PrismFunctions.
         /// </summary>
-        public (byte Start, byte End) PrismRange => (5, 127);
+        public (byte min, byte max) PrismRange => (5, 127);
         public List<PrismFunction> PrismFunctions => new List<PrismFunction>
         {
             new PrismFunction
@@ -294,7 +294,7 @@ namespace EvdeDor.Models.Products
         /// The proportional index span is written in combined 16-bit units. For example, 512 =
         /// 0x0200 (coarse 2, fine 0) and 49151 = 0xBFFF (coarse 191, fine 255).
         /// </summary>
-        public (ushort Start, ushort End) GoboIndexRange => (512, 49151);
+        public (ushort min, ushort max) GoboIndexRange => (512, 49151);
         public List<GoboIndexFunction> GoboIndexFunctions => new List<GoboIndexFunction>
         {
             new GoboIndexFunction
@@ -324,7 +324,7 @@ namespace EvdeDor.Models.Products
         /// <summary>
         /// The proportional frost span lies between "Open" (0 to 5) and "Heavy Frost" (255).
         /// </summary>
-        public (byte Start, byte End) FrostRange => (6, 254);
+        public (byte min, byte max) FrostRange => (6, 254);
         public List<FrostFunction> FrostFunctions => new List<FrostFunction>
         {
             new FrostFunction
@@ -395,7 +395,7 @@ namespace EvdeDor.Models.Products
         /// Reads and writes go straight to the FixtureType sub-object. The valid values are the
         /// entries in SupportedFixtureTypes.
         /// </summary>
-        public EvdeDor.Models.Interfaces.FixtureType FixtureType
+        public global::EvdeDor.Models.Interfaces.FixtureType FixtureType
         {
             get
             {
@@ -642,7 +642,7 @@ namespace EvdeDor.Models.Products
         /// The proportional CTC span, 0 to 244. The top bytes, 245 to 255, are the fixed function
         /// listed below.
         /// </summary>
-        public (byte Start, byte End) CTCRange => (0, 244);
+        public (byte min, byte max) CTCRange => (0, 244);
         public List<CTCFunction> CTCFunctions => new List<CTCFunction>
         {
             new CTCFunction
@@ -743,7 +743,7 @@ namespace EvdeDor.Models.Products
         /// Rebuilds the model from the wrapped RDM device. The new instance does not share
         /// sub-objects or effect-adjust lists with dev.
         /// </summary>
-        public G_7_Spot(EvdeDor.Models.Common.Device dev): this(dev.RDMDevice)
+        public G_7_Spot(global::EvdeDor.Models.Device dev): this(dev.RDMDevice)
         {
 
         }

@@ -2,7 +2,7 @@ using RDMLib.Models;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
-using EvdeDor.Structures.Enums;
+using static EvdeDor.Structures.Enums;
 using ELVABEXModels;
 using System.Collections.Generic;
 
@@ -85,7 +85,7 @@ namespace EvdeDor.Models.Products
         /// <summary>
         /// Lets a generic Device be rewrapped as this type by reusing its RDM device.
         /// </summary>
-        public G_Spot_Turbo(EvdeDor.Models.Device dev) : this(dev.RDMDevice) { }
+        public G_Spot_Turbo(global::EvdeDor.Models.Device dev) : this(dev.RDMDevice) { }
         public ChannelInterval ShutterValue
         {
             get { return shutter.ShutterValue; }

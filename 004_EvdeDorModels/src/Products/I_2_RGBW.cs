@@ -20,7 +20,7 @@ namespace EvdeDor.Models.Products
             this.quickColor = new QuickColor(this);
         }
 
-        public I_2_RGBW(EvdeDor.Models.Device dev) : this(dev.RDMDevice) { }
+        public I_2_RGBW(global::EvdeDor.Models.Device dev) : this(dev.RDMDevice) { }
         public Device Device => this;
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace EvdeDor.Models.Products
         /// </summary>
         public int QuickColorSupportedColors => 4;
 
-        public L_3_RGBW(Device dev) : base(dev)
+        public L_3_RGBW(RDMLib.Models.Device dev) : base(dev)
         {
             // Each helper is created with this instance. The interface members below forward to
             // these helpers, so none of them may be called before the constructor has finished.
@@ -87,7 +87,7 @@ namespace EvdeDor.Models.Products
         {
             // The virtual device gets a footprint of 6, which matches the "6 Channel CTC"
             // personality chosen by SetDefaultSettings.
-            L_3_RGBW virtDev = new L_3_RGBW(new Device
+            L_3_RGBW virtDev = new L_3_RGBW(new RDMLib.Models.Device
             {
                 DeviceDescription = "Virtual i-1 L RGBW",
                 DeviceInfo = new DeviceInfo

@@ -110,7 +110,7 @@ namespace EvdeDor.Models.Products
                 }
             }
         };
-        public L_3_TW(Device dev)
+        public L_3_TW(RDMLib.Models.Device dev)
             : base(dev)
         {
             // Each helper receives this instance during construction, so it must not depend on
@@ -331,7 +331,7 @@ namespace EvdeDor.Models.Products
             }
         }
 
-        public override (byte Begin, byte End) CTCRange => (0, 255);
+        public override (byte min, byte max) CTCRange => (0, 255);
         #endregion
 
         public override void SetDefaultSettings()

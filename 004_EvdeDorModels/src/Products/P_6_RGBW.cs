@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RDMLib.Models;
-using RDMLib.Models.Packages;
-using RDMLib.Models.Packages.RequestPackages;
+using RDMLib.Packages;
+using RDMLib.Packages.Get;
 using EvdeDor.Models.Groups;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Structures;
@@ -366,6 +366,18 @@ namespace EvdeDor.Models.Products
         public void SetQuickColor(List<byte> values)
         {
             quickColor.SetQuickColor(values);
+        }
+
+        public void SetAndUpdateQuickColorValues(List<byte> values) => quickColor.SetAndUpdateQuickColorValues(values);
+
+        public List<byte> SavedQuickColorValues
+        {
+            get
+            {
+                // Read from the fixture on first access, as L_3_RGBW does.
+                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
+                return quickColor.SavedQuickColorValues;
+            }
         }
 
         public void SetWhiteAllPixel(byte value)

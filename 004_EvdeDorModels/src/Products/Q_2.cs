@@ -49,5 +49,17 @@ namespace EvdeDor.Models.Products
         {
             quickColor.SetQuickColor(values);
         }
+
+        public void SetAndUpdateQuickColorValues(List<byte> values) => quickColor.SetAndUpdateQuickColorValues(values);
+
+        public List<byte> SavedQuickColorValues
+        {
+            get
+            {
+                // Read from the fixture on first access, as L_3_RGBW does.
+                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
+                return quickColor.SavedQuickColorValues;
+            }
+        }
     }
 }

@@ -31,8 +31,8 @@ namespace RDMLib.Models
                     // getter about 5 seconds.
                     for (int i = 0; ID == null && i < 10; i++)
                     {
-                        Writer.PushToQueue(order);
-                        ID = Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
+                        RDMLib.Writer.PushToQueue(order);
+                        ID = RDMLib.Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
                     }
                     if (ID != null)
                     {
@@ -61,17 +61,17 @@ namespace RDMLib.Models
                         // device reports the wanted state.
                         for (int i = 0; i < 10; i++)
                         {
-                            Writer.PushToQueue(setIdentify);
+                            RDMLib.Writer.PushToQueue(setIdentify);
                             GetIdentifyPackage order = new GetIdentifyPackage(UID);
-                            Writer.PushToQueue(order);
-                            ID = Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
+                            RDMLib.Writer.PushToQueue(order);
+                            ID = RDMLib.Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
                             if (ID != null && ID.IdentifyActive == value)
                             break;
                         }
                     }
                     else
                     {
-                        Writer.PushToQueue(setIdentify);
+                        RDMLib.Writer.PushToQueue(setIdentify);
                     }
                     // The cache takes the requested value even if verification never succeeded.
                     identifying = value;
@@ -83,13 +83,13 @@ namespace RDMLib.Models
         {
             // Start address and channel are both 1-based, so both lose 1; start 10, channel 1
             // writes index 9.
-            DMX.SetChannel(DeviceInfo.DMXStartAddress - 1 + channel - 1, val);
+            RDMLib.DMX.SetChannel(DeviceInfo.DMXStartAddress - 1 + channel - 1, val);
         }
 
         public byte GetChannel(ushort channel)
         {
             // Cast to ushort wraps if start address or channel is 0.
-            return DMX.GetChannel((ushort)(DeviceInfo.DMXStartAddress - 1 + channel - 1));
+            return RDMLib.DMX.GetChannel((ushort)(DeviceInfo.DMXStartAddress - 1 + channel - 1));
         }
 
         public ulong UID
@@ -111,7 +111,7 @@ namespace RDMLib.Models
             GetDeviceInfoPackage Get = new GetDeviceInfoPackage(UID);
             // Waits 200 ms per attempt over 5 attempts; returns false and keeps the old info if
             // all fail.
-            GetDeviceInfoPackage Info = Writer.SendAndRecievePackage<GetDeviceInfoPackage>(Get, 200, 5);
+            GetDeviceInfoPackage Info = RDMLib.Writer.SendAndRecievePackage<GetDeviceInfoPackage>(Get, 200, 5);
 
             if (Info == null) return false;
 
@@ -124,7 +124,7 @@ namespace RDMLib.Models
 
             GetManufacturerLabelPackage Get = new GetManufacturerLabelPackage(UID);
 
-            GetManufacturerLabelPackage Man = Writer.SendAndRecievePackage<GetManufacturerLabelPackage>(Get, 200, 10);
+            GetManufacturerLabelPackage Man = RDMLib.Writer.SendAndRecievePackage<GetManufacturerLabelPackage>(Get, 200, 10);
 
             if (Man == null) return false;
 
@@ -136,7 +136,7 @@ namespace RDMLib.Models
         {
             GetDeviceModelDescriptionPackage Get = new GetDeviceModelDescriptionPackage(UID);
 
-            GetDeviceModelDescriptionPackage MOD = Writer.SendAndRecievePackage<GetDeviceModelDescriptionPackage>(Get, 200, 10);
+            GetDeviceModelDescriptionPackage MOD = RDMLib.Writer.SendAndRecievePackage<GetDeviceModelDescriptionPackage>(Get, 200, 10);
 
             if (MOD == null) return false;
 
@@ -149,7 +149,7 @@ namespace RDMLib.Models
 
             GetSoftwareVersionLabel Get = new GetSoftwareVersionLabel(UID);
 
-            GetSoftwareVersionLabel SV = Writer.SendAndRecievePackage<GetSoftwareVersionLabel>(Get, 200, 10);
+            GetSoftwareVersionLabel SV = RDMLib.Writer.SendAndRecievePackage<GetSoftwareVersionLabel>(Get, 200, 10);
 
             if (SV == null) return false;
 

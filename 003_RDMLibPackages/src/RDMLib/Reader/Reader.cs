@@ -5,10 +5,13 @@ using RDMLib.Packages.Set;
 
 namespace RDMLib.Reader
 {
+    // Here RDMLib names the namespace, not the static class RDMLib.RDMLib.
+    using RDMLib = global::RDMLib;
+
     public class Reader
     {
         internal byte[] read() {
-            return RDMLib.controller.ReciveData();
+            return RDMLib.RDMLib.controller.ReciveData();
         }
 
         /// <summary>
@@ -264,9 +267,9 @@ namespace RDMLib.Reader
                         // give 0x0060.
                         p.SubDevice = (ushort)((data[18] << 8) + data[19]);
 
-                        p.MessageDataBlock.CommandClass = ((RDMLib.Packages.RDMEnums.RDM_CommandClass)(data[20]));
+                        p.MessageDataBlock.CommandClass = ((RDMEnums.RDM_CommandClass)(data[20]));
 
-                        p.MessageDataBlock.ParameterID = ((RDMLib.Packages.RDMEnums.RDM_PID)((ushort)((data[21] << 8) + data[22])));
+                        p.MessageDataBlock.ParameterID = ((RDMEnums.RDM_PID)((ushort)((data[21] << 8) + data[22])));
                         p.MessageDataBlock.ParameterDataLength = data[23];
                         // ParameterData is appended to, not replaced, so it relies on a fresh
                         // ReceivedPackage starting with an empty list. If the declared length runs

@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 namespace RDMLib.Reader
 {
-    public class ReaderQueue : RDMLib.Reader.Reader, IDisposable
+    public class ReaderQueue : Reader, IDisposable
     {
         ushort PIDPackageExpected = 0;
         bool PIDPackageFlag = false;

@@ -1,6 +1,5 @@
 using L_3_Configuration_Tool.ViewModels;
 using System.Windows.Controls;
-using MahApps.Metro.Controls;
 using System.Windows;
 
 namespace L_3_Configuration_Tool.Views.Menu
