@@ -118,7 +118,7 @@ namespace EvdeDorModels.Tests
         public static readonly List<(ulong Dest, byte Cc, RDM_PID Pid, byte[] Data)> Requests = new List<(ulong, byte, RDM_PID, byte[])>();
         public static byte[] Dmx = new byte[512];
         public static int DmxFrames;
-        public static int BadChecksums;
+        public static int BadFrames;
         static uint nextId = 0x100;
 
         [ModuleInitializer]
@@ -147,6 +147,15 @@ namespace EvdeDorModels.Tests
             EvdeDor.EvdeDor.Start();
         }
 
+        /// <summary>Puts the fixtures on the line and lists them as the program's Discover does.</summary>
+        public static EvdeDor.DeviceList Discover(params Fixture[] fixtures)
+        {
+            Reset(fixtures);
+            var list = new EvdeDor.DeviceList();
+            list.Update(true);
+            return list;
+        }
+
         /// <summary>
         /// An i-1 fixture with every reply the i-1 models ask for while they are built. Its
         /// manufacturer id puts it in its own half of the UID range, so discovery splits once.
@@ -171,7 +180,9 @@ namespace EvdeDorModels.Tests
             f[RDM_PID.ELVABEX_BASE_WHITE] = new byte[] { 0, 0 };
             f[RDM_PID.ELVABEX_DMX_LOSS_FUNCTION] = new byte[] { 0 };
             f[RDM_PID.ELVABEX_DMX_STARTUP_FUNCTION] = new byte[] { 0 };
-            f[RDM_PID.ELVABEX_QUICK_COLOR] = rgbw ? new byte[] { 10, 20, 30, 40, 0, 0 } : new byte[] { 50, 60, 0, 0 };
+            // Saved quick colour: the colours (RGBW, or intensity and CTC), RGBW's calibration
+            // mode, then the two mode bytes of a save.
+            f[RDM_PID.ELVABEX_QUICK_COLOR] = rgbw ? new byte[] { 10, 20, 30, 40, 1, 0, 1 } : new byte[] { 50, 60, 0, 1 };
             return f;
         }
 
@@ -207,10 +218,15 @@ namespace EvdeDorModels.Tests
             {
                 return null;
             }
+            if (b[2] != 24 + b[23])
+            {
+                BadFrames++; // a message length that disagrees with the data length
+                return null;
+            }
             int sum = b.Take(b.Length - 2).Sum(x => x);
             if ((ushort)sum != (ushort)(b[b.Length - 2] << 8 | b[b.Length - 1]))
             {
-                BadChecksums++;
+                BadFrames++;
                 return null;
             }
             ulong dest = b.Skip(3).Take(6).Aggregate(0UL, (a, x) => a << 8 | x);

@@ -22,7 +22,7 @@ namespace RDMLib.Packages.Set
         public SetDmxPowerLimitPackage(ulong destination, byte value) : base(destination)
         {
             _mb.ParameterDataLength = 1;
-            _mb.ParameterData.AddRange(BitConverter.GetBytes((Int16)value));
+            _mb.ParameterData.Add(value);
         }
 
         /// <summary>
