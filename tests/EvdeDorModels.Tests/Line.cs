@@ -19,6 +19,8 @@ namespace EvdeDorModels.Tests
         public readonly uint DeviceId;
         public volatile bool Answers = true;
         public bool Muted;
+        /// <summary>Reply to a GET that has none of its own; null leaves it unanswered.</summary>
+        public byte[] Default;
         readonly Dictionary<string, byte[]> replies = new Dictionary<string, byte[]>();
         public readonly List<(byte Cc, RDM_PID Pid, byte[] Data)> Received = new List<(byte, RDM_PID, byte[])>();
 
@@ -54,7 +56,7 @@ namespace EvdeDorModels.Tests
         {
             lock (replies)
             {
-                return replies.TryGetValue(Key(pid, request), out var d) || replies.TryGetValue(Key(pid, null), out d) ? d : null;
+                return replies.TryGetValue(Key(pid, request), out var d) || replies.TryGetValue(Key(pid, null), out d) ? d : Default;
             }
         }
 
@@ -154,6 +156,20 @@ namespace EvdeDorModels.Tests
             var list = new EvdeDor.DeviceList();
             list.Update(true);
             return list;
+        }
+
+        /// <summary>
+        /// A fixture of the given model that answers every GET it has no reply for with zeros.
+        /// </summary>
+        public static Fixture Product(string model, ushort manufacturer = 0x454C, ushort start = 1)
+        {
+            var f = new Fixture(manufacturer, nextId++) { Default = new byte[32] };
+            f[RDM_PID.E120_DEVICE_MODEL_DESCRIPTION] = Ascii(model);
+            f[RDM_PID.E120_MANUFACTURER_LABEL] = Ascii("Test Maker");
+            f[RDM_PID.E120_SOFTWARE_VERSION_LABEL] = Ascii("1.4");
+            f.DeviceInfo(20, 1, 1, start, major: 1, minor: 4);
+            f[RDM_PID.ELVABEX_INTERNAL_SET_SERIAL] = Ascii("SN-" + model);
+            return f;
         }
 
         /// <summary>

@@ -85,6 +85,7 @@ namespace RDMLib
 
         public static void Stop()
         {
+            killThread = true;
             Writer.Dispose();
             Reader.Dispose();
         }

@@ -37,7 +37,7 @@ namespace EvdeDor.Models.Products
             {
                 DeviceDescription = "Virtual G-4 Wash Motorized Barndoors",
                 DeviceInfo = new RDMLib.Models.DeviceInfo() { DMXFootprint = 23 }
-            });
+            }) { IsVirtual = true };
         }
 
         public void OpenBarndoors()

@@ -7,8 +7,7 @@ using System.Collections.Generic;
 namespace EvdeDor.Models.Products
 {
     /// <summary>
-    /// Fixture model with quick colour only; the saved-values members throw
-    /// NotImplementedException.
+    /// Fixture model with quick colour only.
     /// </summary>
     internal class I_2_RGBW : Device, IQuickColor
     {
@@ -27,7 +26,15 @@ namespace EvdeDor.Models.Products
         /// Four quick colour values are supported.
         /// </summary>
         public int QuickColorSupportedColors => 4;
-        public List<byte> SavedQuickColorValues => throw new NotImplementedException();
+        public List<byte> SavedQuickColorValues
+        {
+            get
+            {
+                // Read from the fixture on first access, as L_3_RGBW does.
+                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
+                return quickColor.SavedQuickColorValues;
+            }
+        }
 
         public List<byte> GetQuickColor()
         {
@@ -35,7 +42,7 @@ namespace EvdeDor.Models.Products
         }
         public void SetAndUpdateQuickColorValues(List<byte> values)
         {
-            throw new NotImplementedException();
+            this.quickColor.SetAndUpdateQuickColorValues(values);
         }
         public void SetQuickColor(List<byte> values)
         {

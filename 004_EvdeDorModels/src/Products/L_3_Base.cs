@@ -107,10 +107,7 @@ namespace EvdeDor.Models.Products
         #region Errors and warnings
 
 
-        /// <summary>
-        /// Declared for the interface but never raised in this class.
-        /// </summary>
-        public event Action ErrorsUpdated;
+        public event Action ErrorsUpdated { add { simpleErrors.ErrorsUpdated += value; } remove { simpleErrors.ErrorsUpdated -= value; } }
 
         #endregion
 

@@ -30,12 +30,11 @@ namespace EvdeDor.Models.Products
         #region QuickColor
         public int QuickColorSupportedColors => 4;
         /// <summary>
-        /// Reading this or calling SetAndUpdateQuickColorValues throws NotImplementedException;
-        /// only GetQuickColor and SetQuickColor reach the device.
+        /// The saved values are read from the fixture on first access.
         /// </summary>
-        public List<byte> SavedQuickColorValues => throw new NotImplementedException();
+        public List<byte> SavedQuickColorValues { get { if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor(); return quickColor.SavedQuickColorValues; } }
         public List<byte> GetQuickColor() => quickColor.GetQuickColor();
-        public void SetAndUpdateQuickColorValues(List<byte> values) => throw new NotImplementedException();
+        public void SetAndUpdateQuickColorValues(List<byte> values) => quickColor.SetAndUpdateQuickColorValues(values);
         public void SetQuickColor(List<byte> values) => quickColor.SetQuickColor(values);
         #endregion
         #region WirelessDMX

@@ -676,7 +676,9 @@ namespace EvdeDor.Models.Products
         {
             get
             {
-                throw new NotImplementedException();
+                // Read from the fixture on first access, as L_3_RGBW does.
+                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
+                return quickColor.SavedQuickColorValues;
             }
         }
 
@@ -712,7 +714,7 @@ namespace EvdeDor.Models.Products
 
         public void SetAndUpdateQuickColorValues(List<byte> values)
         {
-            throw new NotImplementedException();
+            quickColor.SetAndUpdateQuickColorValues(values);
         }
     }
 }
