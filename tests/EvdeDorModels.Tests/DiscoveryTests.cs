@@ -14,8 +14,11 @@ namespace EvdeDorModels.Tests
             Line.Reset(rgbw, tw);
 
             var list = new EvdeDor.DeviceList();
+            int discovered = 0;
+            list.DiscoveredItem += n => discovered = n;
             list.Update(true);
 
+            Assert.Equal(2, discovered);
             Assert.Equal(2, list.Count);
             var a = Assert.IsType<L_3_RGBW>(list.Single(d => d.RDM_UID == rgbw.Uid));
             var b = Assert.IsType<L_3_TW>(list.Single(d => d.RDM_UID == tw.Uid));

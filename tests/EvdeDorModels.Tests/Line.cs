@@ -99,6 +99,9 @@ namespace EvdeDorModels.Tests
                 case RDM_PID.E120_RESET_DEVICE:
                     Muted = false;
                     break;
+                case RDM_PID.ELVABEX_INTERNAL_SET_SERIAL when data.Length > 16:
+                    this[pid] = data.Skip(16).ToArray(); // the serial follows a 16-byte prefix
+                    break;
                 default:
                     this[pid] = data;
                     break;
@@ -173,12 +176,13 @@ namespace EvdeDorModels.Tests
         }
 
         /// <summary>
-        /// An i-1 fixture with every reply the i-1 models ask for while they are built. Its
+        /// An i-1 fixture with the replies the i-1 models ask for while they are built, zeros for
+        /// any other GET. Its
         /// manufacturer id puts it in its own half of the UID range, so discovery splits once.
         /// </summary>
         public static Fixture I1(bool rgbw, ushort start = 1, string serial = "SN0001", ushort manufacturer = 0x454C)
         {
-            var f = new Fixture(manufacturer, nextId++);
+            var f = new Fixture(manufacturer, nextId++) { Default = new byte[32] };
             f[RDM_PID.E120_DEVICE_MODEL_DESCRIPTION] = Ascii(rgbw ? "i-1 L RGBW" : "i-1 L TW");
             f[RDM_PID.E120_MANUFACTURER_LABEL] = Ascii("Test Maker");
             f[RDM_PID.E120_SOFTWARE_VERSION_LABEL] = Ascii("2.3");

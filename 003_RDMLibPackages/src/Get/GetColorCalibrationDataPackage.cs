@@ -33,6 +33,7 @@ namespace RDMLib.Packages.Get
             _mb.ParameterData.Add(pixel);
             _mb.ParameterData.Add(color);
             _mb.ParameterData.Add(dataset);
+            _mb.ParameterDataLength = (byte)_mb.ParameterData.Count;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace RDMLib.Packages.Get
         {
             CommandClass = RDMEnums.RDM_CommandClass.GET_COMMAND,
             ParameterID = RDMEnums.RDM_PID.ELVABEX_INTERNAL_CALIBRATION_LEVELS,
-            ParameterDataLength = 00
+            ParameterDataLength = 1
         };
 
         /// <summary>

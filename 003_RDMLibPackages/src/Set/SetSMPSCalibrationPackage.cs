@@ -21,6 +21,7 @@ namespace RDMLib.Packages.Set
             {
                 _mb.ParameterData.Add(0xFF);
             }
+            _mb.ParameterDataLength = (byte)_mb.ParameterData.Count;
             
         }
 

@@ -13,7 +13,7 @@ using RDMDevice = RDMLib.Models.Device;
 
 namespace EvdeDor.Models.Products
 {
-	public class G_1_Beam : Device, IMovingHead, IDimmer, IShutter, IZoomFocus, IWheels, IResetStatus, ISerialNumber, IUniqueId, ISimpleErrors, IInternalDeviceCounters, IEffectAdjustValue, ISetAbsoluteSensorCapture, IDisplayTest, IColorCalibration, IPwmOutput
+	public class G_1_Beam : Device, IMovingHead, IDimmer, IShutter, IZoomFocus, IWheels, IResetStatus, ISerialNumber, IUniqueId, ISimpleErrors, IInternalDeviceCounters, IEffectAdjustValue, ISetAbsoluteSensorCapture, IDisplayTest, IColorCalibration, IPwmOutput, IMiscControl
 	{
 		MovingHead movingHead;
 		Dimmer dimmer;
