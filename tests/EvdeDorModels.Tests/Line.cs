@@ -129,9 +129,10 @@ namespace EvdeDorModels.Tests
         [ModuleInitializer]
         internal static void Attach()
         {
-            // The send loop, the reader and the list updater each hold a pool thread for good;
-            // without spare threads they would start only after the pool grows, seconds later.
-            ThreadPool.SetMinThreads(16, 16);
+            // The send loop, the reader, the list updater and each model's error reader hold a
+            // pool thread for long; without spare threads they would start only after the pool
+            // grows, seconds later.
+            ThreadPool.SetMinThreads(64, 64);
             FTD2XX_NET.FTDI.Attach("LN000001", "USB RDM A", Port, Play);
             FTD2XX_NET.FTDI.Attach("LN000002", "USB RDM B", OtherPort, _ => null);
         }
