@@ -6,7 +6,7 @@ namespace RDMLib.Packages
 {
     public class SetDiscoveryMute : ReceivedPackage
     {
-        private MessageDataBlock _mb = new MessageDataBlock() { CommandClass = RDM_CommandClass.SET_COMMAND, ParameterID = RDM_PID.E120_DISC_MUTE };
+        private MessageDataBlock _mb = new MessageDataBlock() { CommandClass = RDM_CommandClass.DISCOVERY_COMMAND, ParameterID = RDM_PID.E120_DISC_MUTE };
 
         /// <summary>
         /// Decodes the reply payload as UTF-8.

@@ -274,7 +274,7 @@ namespace EvdeDorModels.Tests
                     lock (f.Received) f.Received.Add((cc, pid, data));
                     byte[] answer = null;
                     byte replyCc = (byte)(cc + 1);
-                    if (pid == RDM_PID.E120_DISC_MUTE || pid == RDM_PID.E120_DISC_UN_MUTE)
+                    if (cc == 0x10 && (pid == RDM_PID.E120_DISC_MUTE || pid == RDM_PID.E120_DISC_UN_MUTE))
                     {
                         f.Muted = pid == RDM_PID.E120_DISC_MUTE;
                         answer = new byte[] { 0, 0 };
