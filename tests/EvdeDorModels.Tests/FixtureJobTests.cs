@@ -12,6 +12,23 @@ namespace EvdeDorModels.Tests
     public class FixtureJobTests
     {
         [Fact]
+        public void ASelectionSharesTheValuesItsFixturesAgreeOn()
+        {
+            var a = Line.I1(true, start: 1);
+            var b = Line.I1(true, start: 7, manufacturer: 0xC54C);
+            b[RDM_PID.ELVABEX_DMX_LOSS_FUNCTION] = new byte[] { 2 };
+            var selection = Line.Discover(a, b).Cast<L_3_RGBW>().ToList();
+
+            // What the top menu compares across App.SelectedDevices: shared values show, others
+            // show as null or -1.
+            Assert.Single(selection.Select(d => d.currentDMXPersonality).Distinct());
+            Assert.Single(selection.Select(d => d.CurrentFrequencyMode.Name).Distinct());
+            Assert.Single(selection.Select(d => d.PowerLimit).Distinct());
+            Assert.Equal(2, selection.Select(d => d.DMXAddress).Distinct().Count());
+            Assert.Equal(2, selection.Select(d => d.DmxLossFunction.Value).Distinct().Count());
+        }
+
+        [Fact]
         public void IdentifySendsOnThenOff()
         {
             var f = Line.I1(true);
