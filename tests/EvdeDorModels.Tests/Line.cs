@@ -65,11 +65,6 @@ namespace EvdeDorModels.Tests
             lock (Received) return Received.Where(r => r.Cc == 0x30 && r.Pid == pid).Select(r => r.Data).ToList();
         }
 
-        public int GetsOf(RDM_PID pid)
-        {
-            lock (Received) return Received.Count(r => r.Cc == 0x20 && r.Pid == pid);
-        }
-
         /// <summary>
         /// The 19-byte DEVICE_INFO reply: software version major.minor in its top bytes.
         /// </summary>
@@ -187,9 +182,8 @@ namespace EvdeDorModels.Tests
             f[RDM_PID.E120_DEVICE_MODEL_DESCRIPTION] = Ascii(rgbw ? "i-1 L RGBW" : "i-1 L TW");
             f[RDM_PID.E120_MANUFACTURER_LABEL] = Ascii("Test Maker");
             f[RDM_PID.E120_SOFTWARE_VERSION_LABEL] = Ascii("2.3");
-            f.DeviceInfo(rgbw ? (ushort)6 : (ushort)2, 3, 6, start, major: 2, minor: 3);
-            // The default personality the model activates: 6 Channel CTC (RGBW), 2 Channel CTC (TW).
-            f[RDM_PID.E120_DMX_PERSONALITY] = new byte[] { rgbw ? (byte)3 : (byte)1, 6 };
+            // In the default personality the model activates: 6 Channel CTC (RGBW), 2 Channel CTC (TW).
+            f.DeviceInfo(rgbw ? (ushort)6 : (ushort)2, rgbw ? (byte)3 : (byte)1, 6, start, major: 2, minor: 3);
             f[RDM_PID.ELVABEX_INTERNAL_SET_SERIAL] = Ascii(serial);
             f[RDM_PID.ELVABEX_INTERNAL_OVERRIDE_FIXTURETYPE] = new byte[] { rgbw ? (byte)2 : (byte)5 };
             f.Reply(RDM_PID.ELVABEX_POWER_LIMIT_INFO, new byte[] { 0 }, new byte[] { 1 }.Concat(Ascii("Off")).ToArray());

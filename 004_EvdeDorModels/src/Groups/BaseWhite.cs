@@ -48,7 +48,7 @@ namespace EvdeDor.Models.Groups
                     return this._baseWhiteMode;
                 }
                 GetBaseWhitePackage gbp = new GetBaseWhitePackage(dev.Device.RDMDevice.UID);
-                gbp = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetBaseWhitePackage>(gbp, 200, 10);
+                gbp = Writer.SendAndRecievePackage<GetBaseWhitePackage>(gbp, 200, 10);
                 if (gbp == null)
                 {
                     // Null means no reply arrived; a reply with a value not in BaseWhiteModes also
@@ -73,7 +73,7 @@ namespace EvdeDor.Models.Groups
         private void UpdateCachedBaseWhiteMode()
         {
             GetBaseWhitePackage gbp = new GetBaseWhitePackage(dev.Device.RDMDevice.UID);
-            gbp = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetBaseWhitePackage>(gbp, 200, 10);
+            gbp = Writer.SendAndRecievePackage<GetBaseWhitePackage>(gbp, 200, 10);
             if (gbp == null)
             {
                 this._baseWhiteMode = null;

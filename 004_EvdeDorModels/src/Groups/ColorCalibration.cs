@@ -58,7 +58,7 @@ namespace EvdeDor.Models.Groups
             SetColorCalibrationDataPackage d1 = new SetColorCalibrationDataPackage(iDev.Device.RDMDevice.UID, (byte)dataset.Pixel, (byte)dataset.Color, (byte)dataset.Dataset , dataset.X, dataset.Y, dataset.Z, dataset.Temp);
             // The result of the send is discarded, so a missing acknowledgement is not reported to
             // the caller.
-            RDMLib.RDMLib.Writer.SendAndRecievePackage<SetColorCalibrationDataPackage>(d1, 500);
+            Writer.SendAndRecievePackage<SetColorCalibrationDataPackage>(d1, 500);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace EvdeDor.Models.Groups
             // The date is sent as year minus 2000, month and day in local time, with each part
             // stored as a byte.
             SeModuleCalibrationDataPackage p1 = new SeModuleCalibrationDataPackage(iDev.Device.RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 8, "");
-            RDMLib.RDMLib.Writer.SendAndRecievePackage<SeModuleCalibrationDataPackage>(p1, 1000);
+            Writer.SendAndRecievePackage<SeModuleCalibrationDataPackage>(p1, 1000);
         }
     }
     /// <summary>

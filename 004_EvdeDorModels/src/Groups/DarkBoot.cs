@@ -35,7 +35,7 @@ namespace EvdeDor.Models.Groups
         private void DarkBootEnableUpdate() 
         {
             GetDarkBootPackage darkBootEnableGetPackage = new GetDarkBootPackage(dev.RDMDevice.UID);
-            darkBootEnableGetPackage = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetDarkBootPackage>(darkBootEnableGetPackage, 200, 10);
+            darkBootEnableGetPackage = Writer.SendAndRecievePackage<GetDarkBootPackage>(darkBootEnableGetPackage, 200, 10);
             if (darkBootEnableGetPackage == null)
             {
                 this._darkBootEnabled = null;
@@ -56,7 +56,7 @@ namespace EvdeDor.Models.Groups
                     return this._darkBootEnabled;
                 }
                 GetDarkBootPackage darkBootEnableGetPackage = new GetDarkBootPackage(dev.RDMDevice.UID);
-                darkBootEnableGetPackage = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetDarkBootPackage>(darkBootEnableGetPackage, 200, 10);
+                darkBootEnableGetPackage = Writer.SendAndRecievePackage<GetDarkBootPackage>(darkBootEnableGetPackage, 200, 10);
                 if (darkBootEnableGetPackage == null)
                 {
                     this._darkBootEnabled = null;

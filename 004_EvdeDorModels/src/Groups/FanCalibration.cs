@@ -37,7 +37,7 @@ namespace EvdeDor.Models.Groups
             GetFanCalibrationPackage p = new GetFanCalibrationPackage(dev.RDMDevice.UID);
             // Returns null when no reply arrives; otherwise it returns the device's fan values as
             // an object.
-            GetFanCalibrationPackage res = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetFanCalibrationPackage>(p, 200, 10);
+            GetFanCalibrationPackage res = Writer.SendAndRecievePackage<GetFanCalibrationPackage>(p, 200, 10);
             if (res == null)
             {
                 return null;
