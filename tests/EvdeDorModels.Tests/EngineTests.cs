@@ -17,13 +17,17 @@ namespace EvdeDorModels.Tests
         public void DmxChannelsReachTheLineAtTheFixtureAddressUntilDisabled()
         {
             var f = Line.Product("G-4 Wash", start: 100);
-            var g4 = Assert.IsType<G_4>(Line.Discover(f).Single());
+            var b = Line.Product("G-7 BeaSt", 0x9000, start: 300);
+            var list = Line.Discover(f, b);
+            var g4 = Assert.IsType<G_4>(list.Single(d => d.RDM_UID == f.Uid));
+            var beast = Assert.IsType<G_7_BeaSt>(list.Single(d => d.RDM_UID == b.Uid));
             try
             {
                 RDMLib.RDMLib.SetDmxChannel(0, 77);
                 g4.Pan = 135;
                 g4.RGBColorValue = new ELVABEXModels.Color(10, 20, 30);
                 g4.Intensity = 100;
+                beast.Collimation = 100;
 
                 Assert.Equal(77, RDMLib.RDMLib.GetDmxChannel(0));
                 Assert.Equal(135, g4.Pan, 1);
@@ -31,6 +35,8 @@ namespace EvdeDorModels.Tests
                 // intensity 2.
                 Line.WaitFor(() => Line.Dmx[0] == 77 && Line.Dmx[110] == 0x40 && Line.Dmx[111] == 0);
                 Assert.Equal(new byte[] { 255, 10, 20, 30 }, new[] { Line.Dmx[100], Line.Dmx[103], Line.Dmx[105], Line.Dmx[107] });
+                // The BeaSt's collimation is its channel 12.
+                Line.WaitFor(() => Line.Dmx[310] == 255);
 
                 EvdeDor.EvdeDor.ClearAllDMX();
                 Line.WaitFor(() => Line.Dmx.All(b => b == 0));

@@ -53,6 +53,12 @@ namespace EvdeDorModels.Tests
             Assert.Equal("i-1 L RGBW 4ft", i1.FixtureType.Label);
             i1.FixtureType = i1.SupportedFixtureTypes[1];
             Assert.Equal(new byte[] { 1 }, i.SetsOf(RDM_PID.ELVABEX_INTERNAL_OVERRIDE_FIXTURETYPE).Single());
+            Assert.Equal("i-1 L RGBW 2ft", i1.FixtureType.Label);
+            Assert.Equal(2, i1.FtLength);
+            Assert.Equal("Q-8", q8.FixtureType.Label);
+            q8.FixtureType = q8.SupportedFixtureTypes[1];
+            Assert.Equal(new byte[] { 1 }, q.SetsOf(RDM_PID.ELVABEX_INTERNAL_OVERRIDE_FIXTURETYPE).Single());
+            Assert.Equal("Q-8 POI", q8.FixtureType.Label);
 
             var tilt = beam.EffectAdjustChannels.Single(c => c.Name == "Tilt");
             Assert.Equal(20, tilt.Value);

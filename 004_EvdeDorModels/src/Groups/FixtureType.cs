@@ -17,9 +17,8 @@ namespace EvdeDor.Models.Groups
         public Interfaces.FixtureType Type
         {
             get { return _type; }
-            // Assigning only sends the set request; _type changes only when FixtureTypeUpdate runs
-            // again.
-            set { SetFixtureType(value); }
+            // Holds the new type once the fixture confirms it; otherwise the old one stays.
+            set { if (SetFixtureType(value)) _type = value; }
         }
 
         public FixtureType(Device dev)

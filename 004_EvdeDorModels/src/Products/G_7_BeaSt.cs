@@ -300,8 +300,8 @@ namespace EvdeDor.Models.Products
             } }
 
         /// <summary>
-        /// This is the DMX channel for collimation. ICollimation.Collimation below goes through the
-        /// collimation group, while the public Collimation property is a plain stored value.
+        /// This is the DMX channel for collimation. Both Collimation properties below go through the
+        /// collimation group.
         /// </summary>
         public ushort CollimationChannel => 12;
 
@@ -401,7 +401,7 @@ namespace EvdeDor.Models.Products
         /// <inheritdoc />
         public double Tilt { get { return movingHead.Tilt; } set { movingHead.Tilt = value; } }
         /// <inheritdoc />
-        public double Collimation { get; set; }
+        public double Collimation { get { return collimation.CollimationValue; } set { collimation.CollimationValue = value; } }
 
         /// <inheritdoc />
         public object GoboIndexValue { get { return goboIndex.GoboIndexValue; } set { goboIndex.GoboIndexValue = value; } }

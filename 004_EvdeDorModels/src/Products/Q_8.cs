@@ -656,7 +656,7 @@ namespace EvdeDor.Models.Products
         /// <summary>
         /// The type is always read from the fixture type handler.
         /// </summary>
-        public Interfaces.FixtureType FixtureType { get=>fixtureType.Type; set{ } }
+        public Interfaces.FixtureType FixtureType { get=>fixtureType.Type; set=>fixtureType.Type = value; }
 
         public string[] UniqueId => uid.UniqueIdValue;
         public String currentDMXPersonality
