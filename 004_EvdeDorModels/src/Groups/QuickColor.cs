@@ -13,7 +13,20 @@ namespace EvdeDor.Models.Groups
     {
         IQuickColor dev;
 
-        public List<byte> SavedQuickColorValues { get; private set; }
+        List<byte> savedQuickColorValues;
+
+        /// <summary>
+        /// Read from the fixture on first access. While it stays null, every get reads again.
+        /// </summary>
+        public List<byte> SavedQuickColorValues
+        {
+            get
+            {
+                if (savedQuickColorValues == null) GetQuickColor();
+                return savedQuickColorValues;
+            }
+            private set { savedQuickColorValues = value; }
+        }
 
 
         public QuickColor(IQuickColor dev)
@@ -32,7 +45,7 @@ namespace EvdeDor.Models.Groups
             }
 
             // Saved quick color after reading
-            if (SavedQuickColorValues == null)
+            if (savedQuickColorValues == null)
             {
                 // Copied so later changes to the reply's list do not alter the saved values.
                 SavedQuickColorValues = new List<byte>(response.Values);

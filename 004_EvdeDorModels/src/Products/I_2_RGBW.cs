@@ -26,15 +26,7 @@ namespace EvdeDor.Models.Products
         /// Four quick colour values are supported.
         /// </summary>
         public int QuickColorSupportedColors => 4;
-        public List<byte> SavedQuickColorValues
-        {
-            get
-            {
-                // Read from the fixture on first access, as L_3_RGBW does.
-                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
-                return quickColor.SavedQuickColorValues;
-            }
-        }
+        public List<byte> SavedQuickColorValues => quickColor.SavedQuickColorValues;
 
         public List<byte> GetQuickColor()
         {

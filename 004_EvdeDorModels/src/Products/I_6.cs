@@ -632,15 +632,7 @@ namespace EvdeDor.Models.Products
 
         public byte SingleColorValue { get => this.singleColorDevice.SingleColorValue; set => this.singleColorDevice.SingleColorValue = value; }
 
-        public List<byte> SavedQuickColorValues
-        {
-            get
-            {
-                // Read from the fixture on first access, as L_3_RGBW does.
-                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
-                return quickColor.SavedQuickColorValues;
-            }
-        }
+        public List<byte> SavedQuickColorValues => quickColor.SavedQuickColorValues;
         public List<byte> GetQuickColor()
         {
             return this.quickColor.GetQuickColor();

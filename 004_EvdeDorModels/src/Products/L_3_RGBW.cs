@@ -55,17 +55,7 @@ namespace EvdeDor.Models.Products
             }
         };
 
-        public List<byte> SavedQuickColorValues
-        {
-            get {
-                // The quick colours are read lazily on first access. While the stored list stays
-                // null, every get calls GetQuickColor again.
-                if (quickColor.SavedQuickColorValues == null) {
-                    quickColor.GetQuickColor();
-                }
-                return quickColor.SavedQuickColorValues; }
-                
-        }
+        public List<byte> SavedQuickColorValues => quickColor.SavedQuickColorValues;
 
         /// <summary>
         /// Four quick colours are supported, one per channel of the RGBW light.

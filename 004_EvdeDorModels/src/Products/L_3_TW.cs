@@ -400,20 +400,9 @@ namespace EvdeDor.Models.Products
         public int QuickColorSupportedColors => 2;
 
         /// <summary>
-        /// Loads the values from the fixture on first read; if GetQuickColor leaves
-        /// SavedQuickColorValues null, null is still returned.
+        /// Loads the values from the fixture on first read; if the read fails, null is returned.
         /// </summary>
-        public List<byte> SavedQuickColorValues
-        {
-            get
-            {
-                if (quickColor.SavedQuickColorValues == null)
-                {
-                    quickColor.GetQuickColor();
-                }
-                return quickColor.SavedQuickColorValues;
-            }
-        }
+        public List<byte> SavedQuickColorValues => quickColor.SavedQuickColorValues;
         #endregion
     }
 }

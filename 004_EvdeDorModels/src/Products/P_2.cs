@@ -28,7 +28,7 @@ namespace EvdeDor.Models.Products
         /// <summary>
         /// The saved values are read from the fixture on first access.
         /// </summary>
-        public List<byte> SavedQuickColorValues { get { if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor(); return quickColor.SavedQuickColorValues; } }
+        public List<byte> SavedQuickColorValues => quickColor.SavedQuickColorValues;
         public List<byte> GetQuickColor() => quickColor.GetQuickColor();
         public void SetAndUpdateQuickColorValues(List<byte> values) => quickColor.SetAndUpdateQuickColorValues(values);
         public void SetQuickColor(List<byte> values) => quickColor.SetQuickColor(values);

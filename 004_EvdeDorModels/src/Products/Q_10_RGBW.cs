@@ -483,15 +483,7 @@ namespace EvdeDor.Models.Products
 
         public void SetAndUpdateQuickColorValues(List<byte> values) => quickColor.SetAndUpdateQuickColorValues(values);
 
-        public List<byte> SavedQuickColorValues
-        {
-            get
-            {
-                // Read from the fixture on first access, as L_3_RGBW does.
-                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
-                return quickColor.SavedQuickColorValues;
-            }
-        }
+        public List<byte> SavedQuickColorValues => quickColor.SavedQuickColorValues;
 
         /**
          *  Set white channel values for all pixels

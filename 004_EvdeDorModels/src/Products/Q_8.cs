@@ -676,8 +676,6 @@ namespace EvdeDor.Models.Products
         {
             get
             {
-                // Read from the fixture on first access, as L_3_RGBW does.
-                if (quickColor.SavedQuickColorValues == null) quickColor.GetQuickColor();
                 return quickColor.SavedQuickColorValues;
             }
         }
