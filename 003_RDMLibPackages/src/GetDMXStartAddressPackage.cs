@@ -9,10 +9,10 @@ namespace RDMLib.Packages
         private MessageDataBlock _mb = new MessageDataBlock() { CommandClass = RDM_CommandClass.GET_COMMAND, ParameterID = RDM_PID.E120_DMX_START_ADDRESS };
 
         /// <summary>
-        /// Unlike the other readers, the bytes are not reversed, so the address is read
-        /// little-endian from the first two bytes.
+        /// The address arrives big-endian in the first two bytes and is reversed, as the other
+        /// readers do.
         /// </summary>
-        public UInt16 Address => BitConverter.ToUInt16(_mb.ParameterData.ToArray(), 0);
+        public UInt16 Address => BitConverter.ToUInt16(_mb.ParameterData.Take(2).Reverse().ToArray(), 0);
 
 
         internal override MessageDataBlock MessageDataBlock => _mb;

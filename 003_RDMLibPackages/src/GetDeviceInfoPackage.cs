@@ -29,12 +29,12 @@ namespace RDMLib.Packages
         public byte SensorCount => _mb.ParameterData[18];
 
         /// <summary>
-        /// Builds a fresh snapshot on each read. The version word's low byte is printed first, so
-        /// 0x0100 is formatted as "0.1".
+        /// Builds a fresh snapshot on each read. The version word's high byte is the major
+        /// version, so 0x0100 is formatted as "1.0".
         /// </summary>
         public DeviceInfo DeviceInfo => new DeviceInfo()
         {
-            RDMVersion = string.Format("{0}.{1}",BitConverter.GetBytes(RDMVersion)[0],BitConverter.GetBytes(RDMVersion)[1]),
+            RDMVersion = string.Format("{0}.{1}",BitConverter.GetBytes(RDMVersion)[1],BitConverter.GetBytes(RDMVersion)[0]),
             DeviceModelID = this.DeviceModelID,
             ProductCategory = this.ProductCategory,
             SoftwareVersionId = this.SoftwareVersionId,

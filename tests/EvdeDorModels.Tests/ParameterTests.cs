@@ -21,7 +21,10 @@ namespace EvdeDorModels.Tests
                 new byte[] { 0x87, 0x00, 2, (byte)DataType.E120_DS_UNSIGNED_WORD, 0x03, 0, 0, 0, 0, 0, 0, 10, 0, 0, 0x4E, 0x20, 0, 0, 0x03, 0xE8 }
                     .Concat(Line.Ascii("Fade time")).ToArray());
             f[(RDM_PID)pid] = new byte[] { 0x01, 0xF4 };
+            f[RDM_PID.E120_FACTORY_DEFAULTS] = new byte[] { 1 };
             var writer = RDMLib.RDMLib.Writer;
+
+            Assert.True(writer.SendAndRecievePackage(new GetFactoryDefaultPackage(dev.RDM_UID)).FactoryDefault);
 
             var supported = writer.SendAndRecievePackage(new GetSupportedParametersPackage(dev.RDM_UID));
             Assert.Equal(new ushort[] { 0x8700, 0x863F }, supported.SupportedPIDS);

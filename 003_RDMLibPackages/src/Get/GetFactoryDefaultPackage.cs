@@ -8,8 +8,8 @@ namespace RDMLib.Packages.Get
         {
             get
             {
-                // Reads the second byte, so a one-byte reply throws.
-                if (_mb.ParameterData[1] == 1) return true;
+                // The reply is one status byte.
+                if (_mb.ParameterData[0] == 1) return true;
                 else return false;
             }
         }
@@ -17,8 +17,7 @@ namespace RDMLib.Packages.Get
         private MessageDataBlock _mb = new MessageDataBlock
         {
             CommandClass = RDM_CommandClass.GET_COMMAND,
-            ParameterID = RDM_PID.E120_FACTORY_DEFAULTS,
-            ParameterDataLength = 1
+            ParameterID = RDM_PID.E120_FACTORY_DEFAULTS
         };
 
         public GetFactoryDefaultPackage(ulong destination) : base(destination)

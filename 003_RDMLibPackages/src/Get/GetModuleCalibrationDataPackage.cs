@@ -25,9 +25,9 @@ namespace RDMLib.Packages.Get
         {
             get 
             {
-                // A reply of five bytes or fewer has no location, and 65535 is returned in its
-                // place.
-                if (MessageDataBlock.ParameterData.Count <= 5) { return 65535; }
+                // A reply of six bytes or fewer has no location (bytes 5 and 6), and 65535 is
+                // returned in its place.
+                if (MessageDataBlock.ParameterData.Count <= 6) { return 65535; }
                 else { return BitConverter.ToUInt16(MessageDataBlock.ParameterData.ToArray(), 5); }
             }
         }

@@ -153,10 +153,9 @@ namespace RDMLib
             /// </summary>
             private void PackageStatTimer_Elapsed(object sender, ElapsedEventArgs e)
             {
-                RDMPackageRate = rdmPackageCount;
-                rdmPackageCount = 0;
-                DMXPackageRate = dmxPackageCount;
-                dmxPackageCount = 0;
+                // Read and reset in one step, so a send counted meanwhile is not lost.
+                RDMPackageRate = System.Threading.Interlocked.Exchange(ref rdmPackageCount, 0);
+                DMXPackageRate = System.Threading.Interlocked.Exchange(ref dmxPackageCount, 0);
             }
 
             public void PushToQueue(Packages.Package p)
@@ -241,8 +240,8 @@ namespace RDMLib
 
                 if (package != null)
                 {
-                    if (package is Packages.DMXPackage) { dmxPackageCount++; }
-                    if (package is Packages.RDMPackage) { rdmPackageCount++; }
+                    if (package is Packages.DMXPackage) { System.Threading.Interlocked.Increment(ref dmxPackageCount); }
+                    if (package is Packages.RDMPackage) { System.Threading.Interlocked.Increment(ref rdmPackageCount); }
                     WritePackage(package);
                     // Taken after the write so the pacing interval counts from the end of the
                     // send.

@@ -136,9 +136,9 @@ namespace RDMLib.Reader
 
                     if(checkBufferForPackage())
                     {
-                        // Any bytes read after the first complete frame are thrown away along with
-                        // the rest of the buffer.
-                        _inputBuffer.Clear();
+                        // Further complete frames read with the first are queued too; the bytes
+                        // of an unfinished one stay for the next read.
+                        while (checkBufferForPackage()) { }
                         return true;
                     }
                     
@@ -181,9 +181,11 @@ namespace RDMLib.Reader
 
             if(data.Count > 0)
             {
-                // The add happens outside _discoveryQueueLock, while WaitForDiscoveryPackage
-                // removes entries under that lock.
-                _discoveryQueue.Add(data.ToArray());
+                // Added under the lock that WaitForDiscoveryPackage removes entries under.
+                lock (_discoveryQueueLock)
+                {
+                    _discoveryQueue.Add(data.ToArray());
+                }
                 return true;
             }
 
