@@ -169,8 +169,8 @@ namespace EvdeDor.Models
         public bool UpdateSensorDefinitions()
         {
             Sensors.Clear();
-            // Throws if device info was never loaded.
-            for (int i = 0; i < this.RDMDevice.DeviceInfo.SensorCount; i++)
+            // With no device info loaded there are no sensors to read.
+            for (int i = 0; i < (this.RDMDevice.DeviceInfo?.SensorCount ?? 0); i++)
             {
                 int iterations = 0;
                 // Up to five tries per sensor; any sensor that never answers fails the whole

@@ -49,6 +49,8 @@ namespace EvdeDorModels.Tests
             Assert.Equal("1200;2400", p6.FanCalibrationObj.GetCalibration());
             p6.FanCalibrationObj.StartCalibration();
             Assert.Equal((ushort)300, p6.SMPSScreen.GetCalibration());
+            p[RDM_PID.MAX_SMPS] = null;
+            Assert.Null(p6.SMPSScreen.GetCalibration()); // no reply
             p6.SMPSScreen.StartCalibration();
             Line.WaitFor(() => p.SetsOf(RDM_PID.MAX_SMPS).Count == 1 && p.SetsOf(RDM_PID.ELVABEX_FAN_CALIBRATION).Count == 1);
             Assert.Equal(Enumerable.Repeat((byte)0xFF, 8), p.SetsOf(RDM_PID.MAX_SMPS).Single());

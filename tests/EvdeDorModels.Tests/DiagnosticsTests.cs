@@ -21,7 +21,8 @@ namespace EvdeDorModels.Tests
             f.Reply(RDM_PID.E120_SENSOR_VALUE, new byte[] { 0 }, new byte[] { 0, 0x00, 0xFD, 0x00, 0xC8, 0x01, 0x2C });
             f[RDM_PID.E120_DEVICE_HOURS] = new byte[] { 0, 0, 0x30, 0x39 };
             f[RDM_PID.E120_LAMP_HOURS] = new byte[] { 0, 0, 0x01, 0x00 };
-            f.Reply(RDM_PID.ELVABEX_INTERNAL_UNIQ_CPUID, new byte[] { 1 }, new byte[] { 1, 0, 0x78, 0x56, 0x34, 0x12, 0xEF, 0xCD, 0xAB, 0x89, 1, 0, 0, 0 });
+            var uniqueId = new byte[] { 1, 0, 0x78, 0x56, 0x34, 0x12, 0xEF, 0xCD, 0xAB, 0x89, 1, 0, 0, 0 };
+            f.Reply(RDM_PID.ELVABEX_INTERNAL_UNIQ_CPUID, new byte[] { 1 }, null);
             // Enough error messages that they are still being read when the model is listed.
             const byte errors = 100;
             f.Reply(RDM_PID.ELVABEX_SIMPLE_ERROR_MESSAGES, new byte[] { 0 }, new byte[] { 0, errors });
@@ -38,7 +39,11 @@ namespace EvdeDorModels.Tests
             Assert.Equal(25.3f, i1.UpdateAndGetSensor(sensor), 3);
             Assert.Equal((20f, 30f), (sensor.LowestValue, sensor.HighestValue));
             Assert.Equal((12345u, 256u), (i1.DeviceHours, i1.LampHours));
-            Assert.Equal(new[] { "12345678-89ABCDEF-1" }, i1.UniqueId);
+            // The unique id answers only from the second request on.
+            using (new Timer(_ => f.Reply(RDM_PID.ELVABEX_INTERNAL_UNIQ_CPUID, new byte[] { 1 }, uniqueId), null, 250, Timeout.Infinite))
+            {
+                Assert.Equal(new[] { "12345678-89ABCDEF-1" }, i1.UniqueId);
+            }
 
             Assert.True(updated.Wait(10000));
             Assert.Equal(errors, i1.Errors.Count);
@@ -47,24 +52,30 @@ namespace EvdeDorModels.Tests
             Assert.Equal("OLD-1", i1.SerialNumber);
             i1.SerialNumber = "NEW-2";
             Assert.Equal(Line.Ascii("SGMMANUFACTURINGNEW-2"), f.SetsOf(RDM_PID.ELVABEX_INTERNAL_SET_SERIAL).First());
+            Assert.Equal("NEW-2", i1.SerialNumber);
             Assert.True(i1.SerialNumberUpdate());
             Assert.Equal("NEW-2", i1.SerialNumber);
         }
 
         [Fact]
-        public void CountersResetStatusDisplayTestAndLoggingData()
+        public void CountersResetStatusDisplayTestLoggingDataAndAMissingBoard()
         {
             var g = Line.Product("G-1 Beam", 0x1000);
             var q = Line.Product("Q-8", 0x9000);
+            var w = Line.Product("G-1 Wash", 0x5000);
+            // Two boards, the second of which never answers.
+            w.Reply(RDM_PID.ELVABEX_INTERNAL_UNIQ_CPUID, new byte[] { 1 }, new byte[] { 2, 0, 1, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, 0 });
+            w.Reply(RDM_PID.ELVABEX_INTERNAL_UNIQ_CPUID, new byte[] { 2 }, null);
             g[RDM_PID.ELVABEX_INTERNAL_DEVICE_COUNTERS] = new byte[] { 7, 0, 0, 0, 0, 1, 0, 0 };
             g[RDM_PID.ELVABEX_INTERNAL_DEVICE_RESET_STATUS] = new byte[] { 12, 0x05, 0x08 };
             g[RDM_PID.ELVABEX_LED_DISPLAY_TEST] = new byte[] { 0x10, 0x00 };
             // Two samples: count, index, hours, then a 24-byte record led by running seconds.
             q.Reply(RDM_PID.ELVABEX_LOGGING_DATA, new byte[] { 0, 0 }, new byte[] { 2, 0, 0, 0, 5, 0x10, 0x0E, 0, 0 }.Concat(new byte[20]).ToArray());
             q.Reply(RDM_PID.ELVABEX_LOGGING_DATA, new byte[] { 1, 0 }, new byte[] { 2, 0, 1, 0, 6, 0x20, 0x1C, 0, 0 }.Concat(new byte[20]).ToArray());
-            var list = Line.Discover(g, q);
+            var list = Line.Discover(g, q, w);
             var beam = Assert.IsType<G_1_Beam>(list.Single(d => d.RDM_UID == g.Uid));
             var q8 = Assert.IsType<Q_8>(list.Single(d => d.RDM_UID == q.Uid));
+            Assert.Null(Assert.IsType<G_1_Wash>(list.Single(d => d.RDM_UID == w.Uid)).UniqueId);
 
             beam.UpdateInternalDeviceCounters();
             Assert.Equal(new uint[] { 7, 256 }, beam.InternalDeviceCounters.Take(2).Select(c => c.Value));

@@ -1,6 +1,7 @@
 using System.Linq;
 using EvdeDor.Models.Products;
 using Xunit;
+using static RDMLib.RDMEnums;
 
 namespace EvdeDorModels.Tests
 {
@@ -24,6 +25,7 @@ namespace EvdeDorModels.Tests
             var b = Assert.IsType<L_3_TW>(list.Single(d => d.RDM_UID == tw.Uid));
             Assert.Equal(("i-1 L RGBW", 17, "2.3", "RGBW-0042"), (a.ProductName, a.DMXAddress, a.Firmware, a.SerialNumber));
             Assert.Equal(("i-1 L TW", 101, "2.3", "TW-0007"), (b.ProductName, b.DMXAddress, b.Firmware, b.SerialNumber));
+            Assert.Equal("1.0", a.RDMDevice.DeviceInfo.RDMVersion);
         }
 
         [Fact]
@@ -33,6 +35,15 @@ namespace EvdeDorModels.Tests
             var list = new EvdeDor.DeviceList();
             list.Update(true);
             Assert.Empty(list);
+        }
+
+        [Fact]
+        public void AFixtureWithoutDeviceInfoBuildsNoModel()
+        {
+            var f = Line.Product("G-4 Wash");
+            f[RDM_PID.E120_DEVICE_INFO] = null;
+            Line.Reset(f);
+            Assert.Null(EvdeDor.Models.Device.DeviceFromRDM(new RDMLib.Models.Device { ManufacturerID = f.Manufacturer, DeviceID = f.DeviceId }, false));
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using EvdeDor;
+using EvdeDor.Models.Groups;
 using EvdeDor.Models.Products;
 using Xunit;
 
@@ -18,9 +19,13 @@ namespace EvdeDorModels.Tests
         {
             var f = Line.Product("G-4 Wash", start: 100);
             var b = Line.Product("G-7 BeaSt", 0x9000, start: 300);
-            var list = Line.Discover(f, b);
+            var t = Line.Product("G-SPOT TURBO", 0x5000, start: 200);
+            var q = Line.Product("Q-8", 0x7000, start: 400);
+            var list = Line.Discover(f, b, t, q);
             var g4 = Assert.IsType<G_4>(list.Single(d => d.RDM_UID == f.Uid));
             var beast = Assert.IsType<G_7_BeaSt>(list.Single(d => d.RDM_UID == b.Uid));
+            var turbo = Assert.IsType<G_Spot_Turbo>(list.Single(d => d.RDM_UID == t.Uid));
+            var q8 = Assert.IsType<Q_8>(list.Single(d => d.RDM_UID == q.Uid));
             try
             {
                 RDMLib.RDMLib.SetDmxChannel(0, 77);
@@ -28,6 +33,9 @@ namespace EvdeDorModels.Tests
                 g4.RGBColorValue = new ELVABEXModels.Color(10, 20, 30);
                 g4.Intensity = 100;
                 beast.Collimation = 100;
+                turbo.RGBColorValue = new ELVABEXModels.Color(10, 20, 30);
+                q8.CTCValue = q8.CTCFunctions.Find(c => c.Name == "5600K");
+                g4.CTCValue = new CTCFadingFunction { Name = "Fade", Range = (10, 20), DurationSeconds = 1 };
 
                 Assert.Equal(77, RDMLib.RDMLib.GetDmxChannel(0));
                 Assert.Equal(135, g4.Pan, 1);
@@ -37,6 +45,11 @@ namespace EvdeDorModels.Tests
                 Assert.Equal(new byte[] { 255, 10, 20, 30 }, new[] { Line.Dmx[100], Line.Dmx[103], Line.Dmx[105], Line.Dmx[107] });
                 // The BeaSt's collimation is its channel 12.
                 Line.WaitFor(() => Line.Dmx[310] == 255);
+                // The turbo's red, green and blue are its channels 3-5; the Q-8's CTC preset its
+                // channel 3, on the i-1's scale.
+                Assert.Equal(new byte[] { 10, 20, 30, 182 }, new[] { Line.Dmx[201], Line.Dmx[202], Line.Dmx[203], Line.Dmx[401] });
+                // The G-4's CTC, channel 11, fades from 10 to 20 within the second and stays there.
+                Line.WaitFor(() => Line.Dmx[109] == 20, 2000);
 
                 EvdeDor.EvdeDor.ClearAllDMX();
                 Line.WaitFor(() => Line.Dmx.All(b => b == 0));

@@ -135,7 +135,12 @@ namespace EvdeDorModels.Tests
         {
             var f = Line.I1(true);
             f[RDM_PID.ELVABEX_BASE_WHITE] = new byte[] { 0x0F, 0xA0 };
-            var dev = (L_3_RGBW)Line.Discover(f).Single();
+            // A fixture with the most power limit modes an index can count.
+            var most = Line.I1(false, manufacturer: 0xC54C);
+            most.Reply(RDM_PID.ELVABEX_POWER_LIMIT_INFO, new byte[] { 0 }, new byte[] { 255 }.Concat(Line.Ascii("Off")).ToArray());
+            var list = Line.Discover(f, most);
+            var dev = (L_3_RGBW)list.Single(d => d.RDM_UID == f.Uid);
+            Assert.Equal(256, ((L_3_TW)list.Single(d => d.RDM_UID == most.Uid)).PowerLimitModes.Count);
             Assert.Equal("ELVABEX 4000K", dev.CurrentBaseWhiteMode.Name);
             Assert.Equal("Off", dev.PowerLimitModes.Find(m => m.Index == dev.PowerLimit).Name);
             Assert.False(dev.DarkBoot);
@@ -157,8 +162,12 @@ namespace EvdeDorModels.Tests
         public void FrequencyModeIsSentAndTheFrequencyIsClampedToIt()
         {
             var f = Line.I1(false);
-            var dev = (L_3_TW)Line.Discover(f).Single();
+            var unknown = Line.I1(true, manufacturer: 0xC54C);
+            unknown[RDM_PID.ELVABEX_FREQ_MODE] = new byte[] { 9 };
+            var list = Line.Discover(f, unknown);
+            var dev = (L_3_TW)list.Single(d => d.RDM_UID == f.Uid);
             Assert.Equal(1200, dev.Frequency);
+            Assert.Null(((L_3_RGBW)list.Single(d => d.RDM_UID == unknown.Uid)).CurrentFrequencyMode); // a mode it does not list
 
             dev.CurrentFrequencyMode = dev.FrequencyModes.Find(m => m.Name.Contains("2441-22220"));
             Assert.Equal(new byte[] { 1 }, f.SetsOf(RDM_PID.ELVABEX_FREQ_MODE).Single());

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using EvdeDor.Models.Interfaces;
 using EvdeDor.Models.Products;
 using Xunit;
@@ -20,6 +21,8 @@ namespace EvdeDorModels.Tests
             p6.FanModeValue = p6.FanModes.Find(m => m.Name == "Max Power");
             p6.OperationMode = 1;
             Assert.Equal(1, p6.OperationMode);
+            f[RDM_PID.ELVABEX_OPERATION_MODE] = null;
+            Assert.Equal(0xFF, p6.OperationMode); // no reply
             p6.CrmxLogOut();
             Assert.False(p6.getDisplayFlip());
             p6.DisplayFlip();
@@ -63,6 +66,13 @@ namespace EvdeDorModels.Tests
             var tilt = beam.EffectAdjustChannels.Single(c => c.Name == "Tilt");
             Assert.Equal(20, tilt.Value);
             tilt.SetValue(-5, false);
+            // GetLatest reads the fixture's table again; one that stops answering leaves the last.
+            g.Reply(RDM_PID.ELVABEX_EFFECT_ADJUST_VALUE, new byte[] { 0 }, new byte[] { 10, 0, 0, 0, 30, 0, 0, 0 });
+            Assert.Equal(30, tilt.GetLatest());
+            g.Reply(RDM_PID.ELVABEX_EFFECT_ADJUST_VALUE, new byte[] { 0 }, null);
+            var silent = Task.Run(tilt.GetLatest);
+            Assert.True(silent.Wait(15000));
+            Assert.Equal(30, silent.Result);
             beam.SetPwmChannel(1, 0x1234);
             var misc = (IMiscControl)beam;
             misc.CurrentMiscControl = misc.SupportedMiscControls.Find(m => m.Label == "Disable Tilt Tracking");

@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using EvdeDor.Models.Products;
 using Xunit;
+using static RDMLib.RDMEnums;
 
 namespace EvdeDorModels.Tests
 {
@@ -24,6 +26,14 @@ namespace EvdeDorModels.Tests
                 Assert.StartsWith("Virtual", dev.ProductName);
                 Assert.True(dev.DMXFootPrint > 0, dev.ProductName);
             }
+
+            // Nothing answers for a virtual model: its serial is asked for once and kept.
+            var g4 = G_4.GetVirtualDevice();
+            int asked() { lock (Line.Fixtures) return Line.Requests.Count(r => r.Pid == RDM_PID.ELVABEX_INTERNAL_SET_SERIAL); }
+            Assert.Equal("Err", g4.SerialNumber);
+            int once = asked();
+            Assert.Equal("Err", g4.SerialNumber);
+            Assert.Equal(once, asked());
         }
     }
 }

@@ -10,8 +10,8 @@ namespace EvdeDor.Models.Groups
     public class CMY
     {
         /// <summary>
-        /// Each colour setter scales 0-100 into the device's own range, but each getter scales the
-        /// full 0-255 back to 0-100, so values only round-trip when the range is 0-255.
+        /// Each colour setter scales 0-100 into the device's own range, and each getter scales
+        /// that range back to 0-100.
         /// </summary>
         ICMY iDevice;
 
@@ -31,7 +31,7 @@ namespace EvdeDor.Models.Groups
         {
             get
             {
-                return ExtensionMap.Map(iDevice.Device.GetChannel(iDevice.CyanChannel), 0, 255, 0, 100);
+                return ExtensionMap.Map(iDevice.Device.GetChannel(iDevice.CyanChannel), iDevice.CyanRange[0], iDevice.CyanRange[1], 0, 100);
             }
             set
             {
@@ -47,7 +47,7 @@ namespace EvdeDor.Models.Groups
         {
             get
             {
-                return ExtensionMap.Map(iDevice.Device.GetChannel(iDevice.MagentaChannel), 0, 255, 0, 100);
+                return ExtensionMap.Map(iDevice.Device.GetChannel(iDevice.MagentaChannel), iDevice.MagentaRange[0], iDevice.MagentaRange[1], 0, 100);
             }
             set
             {
@@ -61,7 +61,7 @@ namespace EvdeDor.Models.Groups
         {
             get
             {
-                return ExtensionMap.Map(iDevice.Device.GetChannel(iDevice.YellowChannel), 0, 255, 0, 100);
+                return ExtensionMap.Map(iDevice.Device.GetChannel(iDevice.YellowChannel), iDevice.YellowRange[0], iDevice.YellowRange[1], 0, 100);
             }
             set
             {

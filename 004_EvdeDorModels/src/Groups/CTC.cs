@@ -43,6 +43,8 @@ namespace EvdeDor.Models.Groups
             }
             set
             {
+                // Any new value ends a fade still running from an earlier one.
+                aTimer?.Dispose();
                 // Numeric values are mapped from 0-100 into CTCRange, and the conversion uses a
                 // fixed culture so that it does not depend on locale.
                 if (value is IConvertible)
@@ -60,14 +62,14 @@ namespace EvdeDor.Models.Groups
                 if (value is CTCFadingFunction)
                 {
                     CTCFadingFunction cff = value as CTCFadingFunction;
+                    fading = cff;
                     cff.fadingValues = new CTCFadingFunction.FadingValues()
                     {
                         StartValue = cff.Range.Item1,
                         EndValue = cff.Range.Item2,
-                        StepSize = (float)((cff.Range.Item2 - cff.Range.Item1) / (cff.DurationSeconds / (1.0 / FadingUpdateRatems))),
+                        StepSize = (float)((cff.Range.Item2 - cff.Range.Item1) / (cff.DurationSeconds / (FadingUpdateRatems / 1000.0))),
                         CurrentStep = 0
                     };
-                    // Each assignment starts a new timer, and earlier timers are not stopped here.
                     aTimer = new System.Timers.Timer(100);
                     aTimer.Elapsed += OnTimedEvent;
                     aTimer.AutoReset = true;
@@ -76,18 +78,18 @@ namespace EvdeDor.Models.Groups
         }
         }
         private System.Timers.Timer aTimer;
+        private CTCFadingFunction fading;
         int FadingUpdateRatems = 100;
         private void OnTimedEvent(Object source, System.Timers.ElapsedEventArgs e)
         {
 
-            // The current value is read back from the channel each tick, so this is null unless
-            // the channel lies in a CTCFadingFunction's range.
-            CTCFadingFunction fun = CTCValue as CTCFadingFunction;
-            byte stepSize = (byte)(255 + fun.fadingValues.CurrentStep);
-            fun.fadingValues.CurrentStep += (int)fun.fadingValues.StepSize;
+            // The fade assigned last; each tick steps on from its start and ends on its end value.
+            CTCFadingFunction fun = fading;
+            byte stepSize = (byte)Math.Min(fun.fadingValues.StartValue + fun.fadingValues.CurrentStep, fun.fadingValues.EndValue);
+            fun.fadingValues.CurrentStep += fun.fadingValues.StepSize;
             device.Device.SetChannel(device.CTCChannel, stepSize);
             System.Console.Write(stepSize);
-            if (stepSize > fun.fadingValues.EndValue)
+            if (stepSize >= fun.fadingValues.EndValue)
             {
                 aTimer.Stop();
             }
@@ -122,7 +124,7 @@ namespace EvdeDor.Models.Groups
         {
             public int StartValue { get; set; }
             public int EndValue { get; set; }
-            public int CurrentStep { get; set; }
+            public float CurrentStep { get; set; }
 
             public float StepSize { get; set; }
         }

@@ -86,9 +86,8 @@ namespace EvdeDor.Models.Groups
 
         public string getCurrentPersonality()
         {
-            // Throws when no listed personality matches the device's current value, because Find
-            // returns null.
-            return dev.DMXPersonalities.Find(d => d.Value == (dev as Device).DMXPersonality).Name;
+            // Null when no listed personality matches the device's current value.
+            return dev.DMXPersonalities.Find(d => d.Value == (dev as Device).DMXPersonality)?.Name;
         }
     }
 }

@@ -29,11 +29,15 @@ namespace EvdeDor.Models.Groups
             {
                 if (lastValue == null)
                 {
-                    // Blocks until a reply comes; with a fixture that never answers this never
-                    // returns.
-                    while ((parent as IEffectAdjustValue).EffectAdjustLastRecieved == null)
+                    // Asks up to ten times; a fixture that never answers gives 0, and the next
+                    // read asks again.
+                    if ((parent as IEffectAdjustValue).EffectAdjustLastRecieved == null)
                     {
                         GetEffectAdjust();
+                    }
+                    if ((parent as IEffectAdjustValue).EffectAdjustLastRecieved == null)
+                    {
+                        return 0;
                     }
 
                     // The parent must implement IEffectAdjustValue, otherwise these casts yield
@@ -76,8 +80,6 @@ namespace EvdeDor.Models.Groups
             (parent as IEffectAdjustValue).EffectAdjustLastRecieved[Channel] = value;
             RDMLib.Packages.SetEffectAdjustPackage package = new RDMLib.Packages.SetEffectAdjustPackage(parent.RDMDevice.UID, (parent as IEffectAdjustValue).EffectAdjustLastRecieved, save);
             RDMLib.RDMLib.Writer.PushToQueue(package);
-            // lastValue is what GetLatest returns again only after a fresh fetch would reassign
-            // it; GetLatest itself returns this cache.
             lastValue = value;
 
         }
@@ -85,19 +87,23 @@ namespace EvdeDor.Models.Groups
         public short GetLatest()
         {
             GetEffectAdjust();
+            // The value is taken from the table just fetched, not from the cache.
+            lastValue = null;
             return Value;
         }
 
-        void GetEffectAdjust()
+        void GetEffectAdjust(int tries = 10)
         {
             RDMLib.Packages.GetEffectAdjustPackage getPackage = new RDMLib.Packages.GetEffectAdjustPackage(parent.RDMDevice.UID, false);
             RDMLib.RDMLib.Writer.PushToQueue(getPackage);
             RDMLib.Packages.GetEffectAdjustPackage response = RDMLib.RDMLib.Reader.WaitForPackageOfTypeFrom<RDMLib.Packages.GetEffectAdjustPackage>(parent.RDMDevice.UID, TimeSpan.FromMilliseconds(1000));
             if (response == null)
             {
-                // Retries recursively with no limit, so a silent fixture keeps recursing until the
-                // stack overflows.
-                GetEffectAdjust();
+                // Retries up to ten tries in all; after that the table stays as it was.
+                if (tries > 1)
+                {
+                    GetEffectAdjust(tries - 1);
+                }
                 return;
             }
             (parent as IEffectAdjustValue).EffectAdjustLastRecieved = response.CalibrationData;

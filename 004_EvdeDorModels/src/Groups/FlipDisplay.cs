@@ -14,10 +14,11 @@ namespace EvdeDor.Models.Groups
         {
             this.dev = dev;
 
-            // Each call sends its own request, so the status is read from the fixture twice here.
-            if (FlipDisplayStatus() != null)
+            // The status is read from the fixture once.
+            bool? status = FlipDisplayStatus();
+            if (status != null)
             {
-                _flip = FlipDisplayStatus().Value;
+                _flip = status.Value;
             }
         }
 

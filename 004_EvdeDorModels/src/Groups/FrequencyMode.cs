@@ -33,9 +33,9 @@ namespace EvdeDor.Models.Groups
             {
                 if (UseCachedValue)
                 {
-                    // In cached mode this throws if the initial read failed, since
+                    // In cached mode this is null if the initial read failed, since
                     // _currentFrequencyMode stays null.
-                    return dev.FrequencyModes.Find(x => x.Index == _currentFrequencyMode.Index);
+                    return dev.FrequencyModes.Find(x => x.Index == _currentFrequencyMode?.Index);
                 }
                 RDMLib.Packages.Get.GetFrequencyModePackage package = new RDMLib.Packages.Get.GetFrequencyModePackage(dev.Device.RDMDevice.UID);
                 package = RDMLib.RDMLib.Writer.SendAndRecievePackage<RDMLib.Packages.Get.GetFrequencyModePackage>(package, 200, 10);

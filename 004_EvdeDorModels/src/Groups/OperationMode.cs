@@ -58,9 +58,8 @@ namespace EvdeDor.Models.Groups
         {
             GetOperationModePackage get = new GetOperationModePackage(dev.RDMDevice.UID);
 
-            // Throws a NullReferenceException when all ten tries go unanswered, since the reply is
-            // dereferenced directly.
-            return RDMLib.RDMLib.Writer.SendAndRecievePackage<RDMLib.Packages.Get.GetOperationModePackage>(get, 200, 10).CurrentOperationMode;
+            // Reports 0xFF when all ten tries go unanswered.
+            return RDMLib.RDMLib.Writer.SendAndRecievePackage<RDMLib.Packages.Get.GetOperationModePackage>(get, 200, 10)?.CurrentOperationMode ?? 0xFF;
         }
 
     }

@@ -96,16 +96,15 @@ namespace EvdeDor.Models.Groups
             byte max = package.MaxIndex;
 
             PowerLimitModes.Add(new PowerLimitMode { Name = package.PowerLimitName, Index = 0 });
-            // byte loop: if MaxIndex is 255, max+1 is 256 as int and i wraps past 255, so the loop
-            // never ends.
-            for (byte i = 1; i < max+1; i++)
+            // An int counter, so MaxIndex 255 ends the loop too.
+            for (int i = 1; i < max+1; i++)
             {
-                package = new GetPowerLimitInfoPackage(dev.RDMDevice.UID, i);
+                package = new GetPowerLimitInfoPackage(dev.RDMDevice.UID, (byte)i);
                 package = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetPowerLimitInfoPackage>(package, 200, 10);
                 // Unanswered indices are skipped, so list position may not match Index.
                 if (package != null)
                 {
-                    PowerLimitModes.Add(new PowerLimitMode { Name = package.PowerLimitName, Index = i });
+                    PowerLimitModes.Add(new PowerLimitMode { Name = package.PowerLimitName, Index = (byte)i });
                 }
             }
 

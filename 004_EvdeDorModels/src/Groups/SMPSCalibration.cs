@@ -27,9 +27,8 @@ namespace EvdeDor.Models.Groups
         public object GetCalibration()
         {
             var request = new RDMLib.Packages.GetSMPSCalibrationPackage(parent.RDMDevice.UID);
-            // Passes 200 and 10 to SendAndRecievePackage; its result is dereferenced at once, so a
-            // null reply would throw here.
-            return Writer.SendAndRecievePackage<RDMLib.Packages.GetSMPSCalibrationPackage>(request, 200, 10).SMPSValue;
+            // Passes 200 and 10 to SendAndRecievePackage; returns null when no reply arrives.
+            return Writer.SendAndRecievePackage<RDMLib.Packages.GetSMPSCalibrationPackage>(request, 200, 10)?.SMPSValue;
         }
         public SMPSCalibration(Device dev) : base()
         {

@@ -13,11 +13,10 @@ namespace EvdeDor.Models.Groups
         {
             get
             {
-                // The getter's fetch result is discarded, so _serialNumber stays empty until
-                // SerialNumberUpdate runs.
+                // The first read fetches and keeps the serial, as SerialNumberUpdate does.
                 if (_serialNumber.Equals(""))
                 {
-                    GetSerialNumber();
+                    SerialNumberUpdate();
                 }
                 // Trailing spaces are stripped on read.
                 return _serialNumber.TrimEnd(' ');
@@ -71,6 +70,7 @@ namespace EvdeDor.Models.Groups
                 {
                     if (get.SerialNumber.Equals(serial))
                     {
+                        _serialNumber = serial;
                         return true;
                     }
                 }

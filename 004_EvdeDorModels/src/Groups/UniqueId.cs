@@ -46,7 +46,8 @@ namespace EvdeDor.Models.Groups
              
             for(int i = 0; i<10; i++)
             {
-                Writer.PushToQueue(request);
+                // After a wait with no reply, request is null and the request is made again.
+                Writer.PushToQueue(request ?? new GetUniqueIdPackage(dev.RDMDevice.UID, 1));
 
                 request = Reader.WaitForPackageOfTypeFrom<GetUniqueIdPackage>(dev.RDMDevice.UID, TimeSpan.FromMilliseconds(500));
 

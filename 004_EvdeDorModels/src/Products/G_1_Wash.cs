@@ -261,8 +261,8 @@ namespace EvdeDor.Models.Products
             }
 
             // Boards after the first are requested by 1-based index, ids.Count + 1, so each
-            // success asks for the next board. The loop only ends once TotalBoards ids are
-            // collected, and there is no exit if a board never answers.
+            // success asks for the next board. A board that never answers gives null.
+            if (request == null) return null;
             while (ids.Count < request.TotalBoards)
             {
                 for (int i = 0; i < 10; i++)
@@ -276,6 +276,7 @@ namespace EvdeDor.Models.Products
                         break;
                     }
                 }
+                if (request == null) return null;
             }
 
             return ids.ToArray();

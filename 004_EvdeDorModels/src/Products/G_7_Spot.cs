@@ -269,7 +269,7 @@ namespace EvdeDor.Models.Products
             new PrismFunction
             {
                 Name = "Spin CW",
-                Range = (127, 191),
+                Range = (128, 191),
             },
             new PrismFunction
             {
@@ -279,7 +279,7 @@ namespace EvdeDor.Models.Products
             new PrismFunction
             {
                 Name = "Spin CCW",
-                Range = (192, 255),
+                Range = (193, 255),
             },
         };
 

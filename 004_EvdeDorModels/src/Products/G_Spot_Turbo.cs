@@ -117,16 +117,15 @@ namespace EvdeDor.Models.Products
             set { zoomFocus.Zoom = value; }
         }
         /// <summary>
-        /// The pixel lists red 3, blue 4 and green 5, while RedChannel, GreenChannel and
-        /// BlueChannel give 3, 4 and 5 in RGB order, so green and blue are swapped between the two.
+        /// The one pixel uses RedChannel, GreenChannel and BlueChannel: 3, 4 and 5.
         /// </summary>
         public List<RGBPixel> RGBPixels => new List<RGBPixel>
         {
             new RGBPixel
             {
                 RedChannel = 3,
-                BlueChannel = 4,
-                GreenChannel = 5
+                GreenChannel = 4,
+                BlueChannel = 5
             }
         };
         public void SetColorAllPixel(Color color)

@@ -334,7 +334,7 @@ namespace EvdeDor.Models.Products
                 new CTCFunction()
                 {
                     Name = "5600K",
-                    Range = (0, 0)
+                    Range = (182, 182)
                 },
                 new CTCFunction()
                 {

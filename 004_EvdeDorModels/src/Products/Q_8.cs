@@ -333,12 +333,12 @@ namespace EvdeDor.Models.Products
         {
             get {
                 // Three of these entries are single-value ranges, where From equals To. They are
-                // exact CTC channel values, not spans.
+                // exact CTC channel values, not spans, on the same scale as the i-1's presets.
                 return new List<CTCFunction>()
                 {
                     new CTCFunction(){Name="Raw", Range=(1, 4)},
                     new CTCFunction(){Name="2700K", Range=(39, 39)},
-                    new CTCFunction(){Name="5600K", Range=(0, 0)},
+                    new CTCFunction(){Name="5600K", Range=(182, 182)},
                     new CTCFunction(){Name="8500K", Range=(243, 243)},
                 };
             }
