@@ -299,7 +299,7 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
                         quickColors.Add(0x00);
                     }
 
-                    quickColors.Add((byte)CurrentCalibrationMode);
+                    quickColors.Add((byte)_currentCalibrationMode);
 
                     //add the mode. 
                     quickColors.Add(0x01);
@@ -316,7 +316,7 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
             if (App.SelectedDevices == null)
                 return;
 
-            // Sends zero colour only to RGBW fixtures outside the selection, and keeps the current
+            // Sends zero colour only to RGBW fixtures outside the selection, with the dialog's
             // calibration mode byte.
             foreach (var dev in App.devList.Where(d => d is L_3_RGBW && !App.SelectedDevices.Contains(d)).ToList())
             {
@@ -329,7 +329,7 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
                         quickColors.Add(0x00);
                     }
 
-                    quickColors.Add((byte)CurrentCalibrationMode);
+                    quickColors.Add((byte)_currentCalibrationMode);
 
                     //add the mode. 
                     quickColors.Add(0x01);
@@ -411,8 +411,11 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
                     {
                         foreach (var dev in App.SelectedDevices.Where(d => d is L_3_RGBW).ToList())
                         {
-                            // Assumes saved values exist and end in two mode bytes. Only those two
-                            // are dropped, so the calibration byte stays in place.
+                            // A fixture with no saved values is left as it is. Saved values end in
+                            // two mode bytes; only those two are dropped, so the calibration byte
+                            // stays in place.
+                            if ((dev as IQuickColor).SavedQuickColorValues == null)
+                                continue;
                             var numColors = (dev as IQuickColor).SavedQuickColorValues.Count;
                             List<byte> quickColors = (dev as IQuickColor).SavedQuickColorValues.Take(numColors - 2).ToList();        //remove mode settings from list. Initiate a set mode request by inserting additional no/no with different mode.
 
@@ -447,8 +450,9 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
                 if (App.SelectedDevices == null)
                     return -1;
 
-                // This checks the total count of selected devices, not only the RGBW ones.
-                if (App.SelectedDevices.Count == 1)
+                // This checks the total count of selected devices, not only the RGBW ones; with no
+                // RGBW fixture selected there is no saved mode to compare either.
+                if (App.SelectedDevices.Count == 1 || !App.SelectedDevices.Any(d => d is L_3_RGBW))
                 {
                     return _currentCalibrationMode;
                 }

@@ -135,6 +135,9 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
                     {
                         foreach (Device d in App.SelectedDevices.Where(d => d is L_3_TW).ToList())
                         {
+                            // A fixture with no saved values is left as it is.
+                            if ((d as IQuickColor).SavedQuickColorValues == null)
+                                continue;
                             int count = (d as IQuickColor).SavedQuickColorValues.Count;
                             // Drops the two trailing bytes of the saved list and adds the
                             // live-preview pair. If fewer than two bytes are saved, Take returns
@@ -305,7 +308,7 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
         {
             // Three green values map to the lower bound of a named CTC range, and four more map
             // through the inverse fit. For example, G 184 gives CTC 80. Any other green falls back
-            // to the first TW device's saved CTC.
+            // to the first TW device's saved CTC, or keeps the current CTC when it has none.
             switch (color.G)
             {
                 case 169:
@@ -320,7 +323,8 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
                 case 204:
                     return (byte)(0.04333379 * Math.Pow(color.G, 2) - 9.98115331 * color.G + 449.56490052);
                 default:
-                    return (App.SelectedDevices.Where(d => d is L_3_TW).ToList().First() as IQuickColor).SavedQuickColorValues[1];
+                    var saved = (App.SelectedDevices.Where(d => d is L_3_TW).ToList().First() as IQuickColor).SavedQuickColorValues;
+                    return saved?.Count > 1 ? saved[1] : _colorCTC;
 
             }
         }
