@@ -101,12 +101,15 @@ namespace FTDI_Controller
             System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
             uint num = 0;
             // A one-byte buffer is sent as a slow start pulse only; any longer buffer is written
-            // as data at 250000 baud.
+            // as data at 250000 baud. The rate goes back only once the pulse has left the wire.
             if (b.Length == 1)
             {
                 this.f.SetBaudRate(80000);
                 this.f.Write(b, 1, ref num);
                 s.Start();
+                do
+                {
+                } while (s.ElapsedMilliseconds < 1);
                 this.f.SetBaudRate(250000);
                 return;
             }
@@ -136,8 +139,12 @@ namespace FTDI_Controller
             this.f.SetBaudRate(700000);
             // A single zero byte sent at 700000 baud instead of 1000000 holds the line low longer
             // than a normal byte, which gives the receiver a frame boundary; the rate is restored
-            // afterwards so the next packet goes out at full speed.
+            // once it has left the wire, so the next packet goes out at full speed.
             this.f.Write(new byte[1], 1, ref num1);
+            s.Restart();
+            do
+            {
+            } while (s.ElapsedMilliseconds < 1);
             this.f.SetBaudRate(1000000);
         }
 
@@ -148,10 +155,14 @@ namespace FTDI_Controller
 
             var a = new byte[1];
             // The zero byte at 80000 baud stretches the low period into a start pulse longer than
-            // a 250000-baud byte could make; the packet itself is then written at 250000.
+            // a 250000-baud byte could make; once it has left the wire the packet itself is written
+            // at 250000.
             this.f.SetBaudRate(80000);
             this.f.Write(a, 1, ref num1);
             s.Start();
+            do
+            {
+            } while (s.ElapsedMilliseconds < 1);
             this.f.SetBaudRate(250000);
             this.f.Write(b, b.Count(), ref num1);
         }
