@@ -75,7 +75,7 @@ namespace EvdeDorModels.Tests
             var list = Line.Discover(g, q, w);
             var beam = Assert.IsType<G_1_Beam>(list.Single(d => d.RDM_UID == g.Uid));
             var q8 = Assert.IsType<Q_8>(list.Single(d => d.RDM_UID == q.Uid));
-            Assert.Null(Assert.IsType<G_1_Wash>(list.Single(d => d.RDM_UID == w.Uid)).UniqueId);
+            Assert.Equal(new[] { "1-2-3" }, Assert.IsType<G_1_Wash>(list.Single(d => d.RDM_UID == w.Uid)).UniqueId);
 
             beam.UpdateInternalDeviceCounters();
             Assert.Equal(new uint[] { 7, 256 }, beam.InternalDeviceCounters.Take(2).Select(c => c.Value));

@@ -261,9 +261,9 @@ namespace EvdeDor.Models.Products
             }
 
             // Boards after the first are requested by 1-based index, ids.Count + 1, so each
-            // success asks for the next board. A board that never answers gives null.
-            if (request == null) return null;
-            while (ids.Count < request.TotalBoards)
+            // success asks for the next board. If ten tries for a board all time out, request
+            // stays null and the loop ends with only the ids gathered so far.
+            while (request != null && ids.Count < request.TotalBoards)
             {
                 for (int i = 0; i < 10; i++)
                 {
@@ -276,7 +276,6 @@ namespace EvdeDor.Models.Products
                         break;
                     }
                 }
-                if (request == null) return null;
             }
 
             return ids.ToArray();
