@@ -23,12 +23,13 @@ namespace EvdeDorModels.Tests
             f[RDM_PID.E120_LAMP_HOURS] = new byte[] { 0, 0, 0x01, 0x00 };
             var uniqueId = new byte[] { 1, 0, 0x78, 0x56, 0x34, 0x12, 0xEF, 0xCD, 0xAB, 0x89, 1, 0, 0, 0 };
             f.Reply(RDM_PID.ELVABEX_INTERNAL_UNIQ_CPUID, new byte[] { 1 }, null);
-            // Enough error messages that they are still being read when the model is listed.
-            const byte errors = 100;
+            // As many error messages as the count can hold, still being read when the model is
+            // listed.
+            const byte errors = 255;
             f.Reply(RDM_PID.ELVABEX_SIMPLE_ERROR_MESSAGES, new byte[] { 0 }, new byte[] { 0, errors });
-            for (byte n = 1; n <= errors; n++)
+            for (int n = 1; n <= errors; n++)
             {
-                f.Reply(RDM_PID.ELVABEX_SIMPLE_ERROR_MESSAGES, new byte[] { n }, new byte[] { n, errors }.Concat(Line.Ascii("Error " + n)).ToArray());
+                f.Reply(RDM_PID.ELVABEX_SIMPLE_ERROR_MESSAGES, new byte[] { (byte)n }, new byte[] { (byte)n, errors }.Concat(Line.Ascii("Error " + n)).ToArray());
             }
             var i1 = Assert.IsType<L_3_RGBW>(Line.Discover(f).Single());
             using var updated = new ManualResetEventSlim();
@@ -45,7 +46,7 @@ namespace EvdeDorModels.Tests
                 Assert.Equal(new[] { "12345678-89ABCDEF-1" }, i1.UniqueId);
             }
 
-            Assert.True(updated.Wait(10000));
+            Assert.True(updated.Wait(20000));
             Assert.Equal(errors, i1.Errors.Count);
             Assert.Equal("Error 1", i1.Errors.First().Message);
 

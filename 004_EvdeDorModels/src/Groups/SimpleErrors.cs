@@ -39,10 +39,11 @@ namespace EvdeDor.Models.Groups
                 {
                     List<SimpleError> newErrors = new List<SimpleError>();
                     // Messages are fetched by index starting at 1; index 0 only returns the count.
+                    // An int counter, so a count of 255 ends the loop too.
                     int errorCount = response.NumberOfMessages;
-                    for (byte i = 1; i <= errorCount; i++)
+                    for (int i = 1; i <= errorCount; i++)
                     {
-                        get = new GetSimpleErrorMessages(dev.RDMDevice.UID, i);
+                        get = new GetSimpleErrorMessages(dev.RDMDevice.UID, (byte)i);
                         RDMLib.RDMLib.Writer.PushToQueue(get);
                         response = RDMLib.RDMLib.Reader.WaitForPackageOfTypeFrom<GetSimpleErrorMessages>(dev.RDMDevice.UID, TimeSpan.FromMilliseconds(500));
                         // Messages without a reply are left out of the new list.
