@@ -99,7 +99,7 @@ namespace EvdeDor.Models.Groups
             RDMLib.Packages.GetEffectAdjustPackage response = RDMLib.RDMLib.Reader.WaitForPackageOfTypeFrom<RDMLib.Packages.GetEffectAdjustPackage>(parent.RDMDevice.UID, TimeSpan.FromMilliseconds(1000));
             if (response == null)
             {
-                // Retries up to ten tries in all; after that the table stays as it was.
+                // Ten tries in all; after that the table stays as it was.
                 if (tries > 1)
                 {
                     GetEffectAdjust(tries - 1);
