@@ -1,5 +1,5 @@
 // Stand-in for FTDI's D2XX managed driver wrapper (namespace FTD2XX_NET), which no registry here
-// serves. It is a plain device stand-in with the members 001_FTDIController calls. With no adapter
+// serves. It is a plain device stand-in with the members FTDI_Controller calls. With no adapter
 // attached it lists no devices and opens nothing. A caller (a test) attaches adapters; each buffer
 // written through an open handle goes to that adapter's line function, and the bytes it returns
 // are what GetRxBytesAvailable and Read hand back. It decodes nothing itself.
