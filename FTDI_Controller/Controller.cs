@@ -5,8 +5,8 @@ namespace FTDI_Controller
 {
     public class Controller
     {
-        private FTD2XX_NET.FTDI f;
-        public bool isFTDIOpen { get { return f.IsOpen; } }
+        private FTD2XX_NET.FTDI ftdi;
+        public bool isFTDIOpen { get { return ftdi.IsOpen; } }
         public string CurrentCOM;
         private List<FT_Device_EXT> ftds = new List<FT_Device_EXT>();
         public bool FTDIFetched = false;
@@ -14,7 +14,7 @@ namespace FTDI_Controller
         public Controller(ControllerType type)
         {
             controllerType = type;
-            this.f = new FTD2XX_NET.FTDI();
+            this.ftdi = new FTD2XX_NET.FTDI();
 
             initFtdi();
         }
@@ -32,16 +32,14 @@ namespace FTDI_Controller
         public void GetInfo()
         {
             uint count = 0;
-            FTD2XX_NET.FTDI.FT_STATUS stat = 0;
-
-            stat = this.f.Rescan();
-            this.f.ResetDevice();
+            FTD2XX_NET.FTDI.FT_STATUS stat = this.ftdi.Rescan();
+            this.ftdi.ResetDevice();
 
             System.Console.WriteLine(stat);
-            stat = this.f.GetNumberOfDevices(ref count);
+            this.ftdi.GetNumberOfDevices(ref count);
 
             FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[] devicelist = new FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[count];
-            stat = this.f.GetDeviceList(devicelist);
+            this.ftdi.GetDeviceList(devicelist);
         }
 
         public void initFtdi()
@@ -54,34 +52,34 @@ namespace FTDI_Controller
                 return;
             }
 
-            if (f.IsOpen)
+            if (ftdi.IsOpen)
             {
-                f.Close();
+                ftdi.Close();
             }
             // Always takes the first adapter found; use ConnectFTDIWithCOMPortName to choose one
             // by port name.
-            this.f.OpenByIndex(0);
-            this.f.SetLatency(1);
+            this.ftdi.OpenByIndex(0);
+            this.ftdi.SetLatency(1);
             switch(controllerType)
             {
                 case ControllerType.InterLink:
-                    this.f.SetBaudRate(1000000);
+                    this.ftdi.SetBaudRate(1000000);
                     break;
                 case ControllerType.RDM:
-                    this.f.SetBaudRate(250000);
+                    this.ftdi.SetBaudRate(250000);
                     break;
             }
-            this.f.SetDataCharacteristics(FTD2XX_NET.FTDI.FT_DATA_BITS.FT_DATA_BITS_8, FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_2, FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE);
-            this.f.SetFlowControl(FTD2XX_NET.FTDI.FT_FLOW_CONTROL.FT_FLOW_NONE, 0, 0);
-            this.f.SetRTS(false);
-            this.f.SetDTR(false);
-            this.f.SetTimeouts(50, 0);
+            this.ftdi.SetDataCharacteristics(FTD2XX_NET.FTDI.FT_DATA_BITS.FT_DATA_BITS_8, FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_2, FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE);
+            this.ftdi.SetFlowControl(FTD2XX_NET.FTDI.FT_FLOW_CONTROL.FT_FLOW_NONE, 0, 0);
+            this.ftdi.SetRTS(false);
+            this.ftdi.SetDTR(false);
+            this.ftdi.SetTimeouts(50, 0);
 
 
         }
         public void SendPackage(byte[] b)
         {
-            if (!this.f.IsOpen)
+            if (!this.ftdi.IsOpen)
             {
                 return;
             }
@@ -99,79 +97,76 @@ namespace FTDI_Controller
         public void SendDMXPackage(byte[] b)
         {
             System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
-            uint num = 0;
+            uint bytesWritten = 0;
             // A one-byte buffer is sent as a slow start pulse only; any longer buffer is written
             // as data at 250000 baud. The rate goes back only once the pulse has left the wire.
             if (b.Length == 1)
             {
-                this.f.SetBaudRate(80000);
-                this.f.Write(b, 1, ref num);
+                this.ftdi.SetBaudRate(80000);
+                this.ftdi.Write(b, 1, ref bytesWritten);
                 s.Start();
                 do
                 {
                 } while (s.ElapsedMilliseconds < 1);
-                this.f.SetBaudRate(250000);
+                this.ftdi.SetBaudRate(250000);
                 return;
             }
 
-            s.Start();
-            this.f.SetBaudRate(250000);
-            this.f.Write(b, (int)b.Length, ref num);
+            this.ftdi.SetBaudRate(250000);
+            this.ftdi.Write(b, b.Length, ref bytesWritten);
 
         }
 
         public void SendPackageInterLink(byte[] b)
         {
             System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
-            if (!this.f.IsOpen)
+            if (!this.ftdi.IsOpen)
             {
                 initFtdi();
                 return;
             }
-            uint num1 = 0;
-            this.f.Write(b, b.Count(), ref num1);
+            uint bytesWritten = 0;
+            this.ftdi.Write(b, b.Count(), ref bytesWritten);
             s.Start();
             // Busy-waits about 5 ms after the packet is queued so it has left the wire before the
             // baud rate is lowered for the end marker.
             do
             {
             } while (s.ElapsedMilliseconds < 5);
-            this.f.SetBaudRate(700000);
+            this.ftdi.SetBaudRate(700000);
             // A single zero byte sent at 700000 baud instead of 1000000 holds the line low longer
             // than a normal byte, which gives the receiver a frame boundary; the rate is restored
             // once it has left the wire, so the next packet goes out at full speed.
-            this.f.Write(new byte[1], 1, ref num1);
+            this.ftdi.Write(new byte[1], 1, ref bytesWritten);
             s.Restart();
             do
             {
             } while (s.ElapsedMilliseconds < 1);
-            this.f.SetBaudRate(1000000);
+            this.ftdi.SetBaudRate(1000000);
         }
 
         public void SendPackageRDM(byte[] b)
         {
             System.Diagnostics.Stopwatch s = new System.Diagnostics.Stopwatch();
-            uint num1 = 0;
+            uint bytesWritten = 0;
 
-            var a = new byte[1];
             // The zero byte at 80000 baud stretches the low period into a start pulse longer than
             // a 250000-baud byte could make; once it has left the wire the packet itself is written
             // at 250000.
-            this.f.SetBaudRate(80000);
-            this.f.Write(a, 1, ref num1);
+            this.ftdi.SetBaudRate(80000);
+            this.ftdi.Write(new byte[1], 1, ref bytesWritten);
             s.Start();
             do
             {
             } while (s.ElapsedMilliseconds < 1);
-            this.f.SetBaudRate(250000);
-            this.f.Write(b, b.Count(), ref num1);
+            this.ftdi.SetBaudRate(250000);
+            this.ftdi.Write(b, b.Count(), ref bytesWritten);
         }
 
         public byte[] ReciveData()
         {
             uint bytesAvailable = 0;
-            var now = System.DateTime.Now;
-            f.GetRxBytesAvailable(ref bytesAvailable);
+            ftdi.GetRxBytesAvailable(ref bytesAvailable);
             // Returns null rather than an empty array when nothing is waiting.
             if (bytesAvailable == 0)
                 return null;
@@ -184,14 +179,14 @@ namespace FTDI_Controller
                 byte[] returnByte = new byte[bytesAvailable];
                 uint bytesRead = 0;
 
-                f.Read(returnByte, bytesAvailable, ref bytesRead);
+                ftdi.Read(returnByte, bytesAvailable, ref bytesRead);
 
                 // The whole buffer is added even if fewer bytes than requested were read, so a
                 // short read leaves trailing zeros.
                 final.AddRange(returnByte);
 
                 System.Threading.Thread.Sleep(1);
-                f.GetRxBytesAvailable(ref bytesAvailable);
+                ftdi.GetRxBytesAvailable(ref bytesAvailable);
             }
 
             return final.ToArray();
@@ -202,24 +197,24 @@ namespace FTDI_Controller
         /// </summary>
         public void ClearBuffers()
         {
-            this.f.Purge(1);
+            this.ftdi.Purge(1);
         }
 
         public FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[] GetDeviceListInfo()
         {
             uint count = 0;
-            this.f.Rescan();
-            this.f.ResetDevice();
-            this.f.GetNumberOfDevices(ref count);
+            this.ftdi.Rescan();
+            this.ftdi.ResetDevice();
+            this.ftdi.GetNumberOfDevices(ref count);
             FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[] ret = new FTD2XX_NET.FTDI.FT_DEVICE_INFO_NODE[count];
-            this.f.GetDeviceList(ret);
+            this.ftdi.GetDeviceList(ret);
             return ret;
         }
 
         public string GetCOMPort()
         {
             string ret;
-            this.f.GetCOMPort(out ret);
+            this.ftdi.GetCOMPort(out ret);
             return ret;
         }
 
@@ -239,11 +234,11 @@ namespace FTDI_Controller
                 // Each device has to be opened to ask for its serial port name, so the loop closes
                 // the current handle first; the device left open afterwards is the last one
                 // listed, until the reconnect below picks the one by port name.
-                f.Close();
-                this.f.OpenBySerialNumber(item.SerialNumber);
-                var a = new FT_Device_EXT(item);
-                a.COMPortName = GetCOMPort();
-                ftds.Add(a);
+                ftdi.Close();
+                this.ftdi.OpenBySerialNumber(item.SerialNumber);
+                var deviceWithPort = new FT_Device_EXT(item);
+                deviceWithPort.COMPortName = GetCOMPort();
+                ftds.Add(deviceWithPort);
             }
             FTDIFetched = true;
             ConnectFTDIWithCOMPortName(CurrentCOM);
@@ -274,34 +269,34 @@ namespace FTDI_Controller
                 return;
             }
 
-            if (f.IsOpen)
+            if (ftdi.IsOpen)
             {
-                f.Close();
+                ftdi.Close();
             }
 
             // The port name must match exactly; if it is unknown the handle stays closed and
             // CurrentCOM keeps its old value.
-            if (ftds.Any(f => f.COMPortName.Equals(com)))
+            if (ftds.Any(d => d.COMPortName.Equals(com)))
             {
-                f.OpenBySerialNumber(ftds.Where(f => f.COMPortName.Equals(com)).First().SerialNumber);
+                ftdi.OpenBySerialNumber(ftds.Where(d => d.COMPortName.Equals(com)).First().SerialNumber);
 
-                this.f.SetLatency(1);
+                this.ftdi.SetLatency(1);
                 switch (controllerType)
                 {
                     case ControllerType.InterLink:
-                        this.f.SetBaudRate(1000000);
+                        this.ftdi.SetBaudRate(1000000);
                         break;
                     case ControllerType.RDM:
-                        this.f.SetBaudRate(250000);
+                        this.ftdi.SetBaudRate(250000);
                         break;
                 }
                 // 8 data bits, 2 stop bits and no parity, with no flow control and RTS/DTR held
                 // low; the same settings are applied in initFtdi and must be kept in step.
-                this.f.SetDataCharacteristics(FTD2XX_NET.FTDI.FT_DATA_BITS.FT_DATA_BITS_8, FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_2, FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE);
-                this.f.SetFlowControl(FTD2XX_NET.FTDI.FT_FLOW_CONTROL.FT_FLOW_NONE, 0, 0);
-                this.f.SetRTS(false);
-                this.f.SetDTR(false);
-                this.f.SetTimeouts(50, 0);
+                this.ftdi.SetDataCharacteristics(FTD2XX_NET.FTDI.FT_DATA_BITS.FT_DATA_BITS_8, FTD2XX_NET.FTDI.FT_STOP_BITS.FT_STOP_BITS_2, FTD2XX_NET.FTDI.FT_PARITY.FT_PARITY_NONE);
+                this.ftdi.SetFlowControl(FTD2XX_NET.FTDI.FT_FLOW_CONTROL.FT_FLOW_NONE, 0, 0);
+                this.ftdi.SetRTS(false);
+                this.ftdi.SetDTR(false);
+                this.ftdi.SetTimeouts(50, 0);
 
                 CurrentCOM = com;
                 System.Console.WriteLine("Connecting to "+com);
