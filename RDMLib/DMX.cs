@@ -46,8 +46,7 @@ namespace RDMLib
             if (EnableDMX)
             {
                 // Takes a copy so later SetChannel calls cannot change a frame already queued.
-                var dmx = new Packages.DMXPackage(GetDMXData());
-                RDMLib.Writer.PushToQueue(dmx);
+                RDMLib.Writer.PushToQueue(new Packages.DMXPackage(GetDMXData()));
             }
         }
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using Utils = FTDI_Controller.Controller;
-
 namespace RDMLib
 {
     public static class RDMLib
@@ -55,8 +53,7 @@ namespace RDMLib
         {
             while (!killThread)
             {
-                var state = Writer.Spin();
-                switch (state)
+                switch (Writer.Spin())
                 {
                     case RDMEnums.SendPackageType.RDM:
                         Reader.SpinRDM();
@@ -100,9 +97,9 @@ namespace RDMLib
             DMX.SetChannel(channel, value);
         }
 
-        static void DMX_ChannelUpdated(UInt16 obj)
+        static void DMX_ChannelUpdated(UInt16 channel)
         {
-            DMXChannelUpdated?.Invoke(obj);
+            DMXChannelUpdated?.Invoke(channel);
         }
 
         /// <summary>

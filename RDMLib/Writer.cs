@@ -13,22 +13,20 @@ namespace RDMLib
 
             internal void WritePackage(Packages.Package package)
             {
-                var li = package.GetBytes(GetTransactionId());
+                var bytes = package.GetBytes(GetTransactionId());
 
                 if (package is Packages.Set.SendDMXPackage)
                 {
-                    RDMLib.controller.SendDMXPackage(li);
+                    RDMLib.controller.SendDMXPackage(bytes);
                     return;
                 }
 
-                RDMLib.controller.SendPackage(li);
+                RDMLib.controller.SendPackage(bytes);
             }
 
             public static Byte GetTransactionId()
             {
-                var returnValue = _transactionId;
-                _transactionId++;
-                return returnValue;
+                return _transactionId++;
             }
         }
 
@@ -141,7 +139,7 @@ namespace RDMLib
                     attempts++;
                 }
 
-                RDMLib.Reader.SetExpectedPIDPackage((UInt16)0, false);
+                RDMLib.Reader.SetExpectedPIDPackage(0, false);
 
                 return (GetPIDPackage)Convert.ChangeType(response, typeof(GetPIDPackage));
             }

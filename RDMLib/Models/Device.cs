@@ -25,18 +25,18 @@ namespace RDMLib.Models
             {
                 if (!identifying.HasValue)
                 {
-                    GetIdentifyPackage order = new GetIdentifyPackage(UID);
-                    GetIdentifyPackage ID = null;
+                    GetIdentifyPackage request = new GetIdentifyPackage(UID);
+                    GetIdentifyPackage reply = null;
                     // Retries up to 10 times at 500 ms each, so a silent device can block the
                     // getter about 5 seconds.
-                    for (int i = 0; ID == null && i < 10; i++)
+                    for (int i = 0; reply == null && i < 10; i++)
                     {
-                        RDMLib.Writer.PushToQueue(order);
-                        ID = RDMLib.Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
+                        RDMLib.Writer.PushToQueue(request);
+                        reply = RDMLib.Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
                     }
-                    if (ID != null)
+                    if (reply != null)
                     {
-                        identifying = ID.IdentifyActive;
+                        identifying = reply.IdentifyActive;
                     }
                     else
                     {
@@ -56,16 +56,16 @@ namespace RDMLib.Models
                     SetIdentifyPackage setIdentify = new SetIdentifyPackage(UID, value);
                     if (VerifyIdentify)
                     {
-                        GetIdentifyPackage ID = null;
+                        GetIdentifyPackage reply;
                         // Each attempt re-sends the set and then reads back, stopping once the
                         // device reports the wanted state.
                         for (int i = 0; i < 10; i++)
                         {
                             RDMLib.Writer.PushToQueue(setIdentify);
-                            GetIdentifyPackage order = new GetIdentifyPackage(UID);
-                            RDMLib.Writer.PushToQueue(order);
-                            ID = RDMLib.Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
-                            if (ID != null && ID.IdentifyActive == value)
+                            GetIdentifyPackage request = new GetIdentifyPackage(UID);
+                            RDMLib.Writer.PushToQueue(request);
+                            reply = RDMLib.Reader.WaitForPackageOfTypeFrom<GetIdentifyPackage>(UID, TimeSpan.FromMilliseconds(500));
+                            if (reply != null && reply.IdentifyActive == value)
                             break;
                         }
                     }
@@ -108,52 +108,52 @@ namespace RDMLib.Models
         }
         public bool ReloadDeviceInfo()
         {
-            GetDeviceInfoPackage Get = new GetDeviceInfoPackage(UID);
+            GetDeviceInfoPackage request = new GetDeviceInfoPackage(UID);
             // Waits 200 ms per attempt over 5 attempts; returns false and keeps the old info if
             // all fail.
-            GetDeviceInfoPackage Info = RDMLib.Writer.SendAndRecievePackage<GetDeviceInfoPackage>(Get, 200, 5);
+            GetDeviceInfoPackage reply = RDMLib.Writer.SendAndRecievePackage<GetDeviceInfoPackage>(request, 200, 5);
 
-            if (Info == null) return false;
+            if (reply == null) return false;
 
-            DeviceInfo = Info.DeviceInfo;
+            DeviceInfo = reply.DeviceInfo;
             return true;
         }
 
         public bool ReloadManufacture()
         {
 
-            GetManufacturerLabelPackage Get = new GetManufacturerLabelPackage(UID);
+            GetManufacturerLabelPackage request = new GetManufacturerLabelPackage(UID);
 
-            GetManufacturerLabelPackage Man = RDMLib.Writer.SendAndRecievePackage<GetManufacturerLabelPackage>(Get, 200, 10);
+            GetManufacturerLabelPackage reply = RDMLib.Writer.SendAndRecievePackage<GetManufacturerLabelPackage>(request, 200, 10);
 
-            if (Man == null) return false;
+            if (reply == null) return false;
 
-            Manufacturer = Man.ManufactorLabel;
+            Manufacturer = reply.ManufactorLabel;
             return true;
         }
 
         public bool ReloadModelDescription()
         {
-            GetDeviceModelDescriptionPackage Get = new GetDeviceModelDescriptionPackage(UID);
+            GetDeviceModelDescriptionPackage request = new GetDeviceModelDescriptionPackage(UID);
 
-            GetDeviceModelDescriptionPackage MOD = RDMLib.Writer.SendAndRecievePackage<GetDeviceModelDescriptionPackage>(Get, 200, 10);
+            GetDeviceModelDescriptionPackage reply = RDMLib.Writer.SendAndRecievePackage<GetDeviceModelDescriptionPackage>(request, 200, 10);
 
-            if (MOD == null) return false;
+            if (reply == null) return false;
 
-            DeviceDescription = MOD.ModelDescription;
+            DeviceDescription = reply.ModelDescription;
             return true;
         }
 
         public bool ReloadVersionLabel()
         {
 
-            GetSoftwareVersionLabel Get = new GetSoftwareVersionLabel(UID);
+            GetSoftwareVersionLabel request = new GetSoftwareVersionLabel(UID);
 
-            GetSoftwareVersionLabel SV = RDMLib.Writer.SendAndRecievePackage<GetSoftwareVersionLabel>(Get, 200, 10);
+            GetSoftwareVersionLabel reply = RDMLib.Writer.SendAndRecievePackage<GetSoftwareVersionLabel>(request, 200, 10);
 
-            if (SV == null) return false;
+            if (reply == null) return false;
 
-            VersionNumber = SV.SoftwareVersion;
+            VersionNumber = reply.SoftwareVersion;
             return true;
         }
     }

@@ -19,7 +19,7 @@ namespace RDMLib.Packages
         /// Note the parameter order: the upper bound comes first here, but the lower bound is
         /// serialised first.
         /// </summary>
-        public DiscoveryPackage(UInt64 UpperBound, UInt64 LowerBound) : base((UInt64)0xFFFFFFFFFFFF)
+        public DiscoveryPackage(UInt64 UpperBound, UInt64 LowerBound) : base(0xFFFFFFFFFFFF)
         {
             _upperBound = UpperBound;
             _lowerBound = LowerBound;

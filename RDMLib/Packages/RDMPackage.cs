@@ -142,11 +142,11 @@ namespace RDMLib.Packages
 
             // The checksum is the plain sum of every byte, including the patched length, so it
             // must be computed after that patch. Example: bytes 0xCC and 0x01 alone sum to 0x00CD.
-            int XsumData = messageReturn.Sum(x => ((int) x));
+            int checksum = messageReturn.Sum(x => x);
 
             // Only the low 16 bits of the sum are sent, high byte first.
-            messageReturn.Add((byte)(XsumData >> 8));
-            messageReturn.Add((byte)(XsumData));
+            messageReturn.Add((byte)(checksum >> 8));
+            messageReturn.Add((byte)checksum);
 
             return messageReturn.ToArray();
         }

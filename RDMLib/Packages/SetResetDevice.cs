@@ -16,7 +16,7 @@ namespace RDMLib.Packages
         /// <summary>
         /// The parameterless form targets the 48-bit all-ones broadcast address.
         /// </summary>
-        public SetResetDevice() : base((ulong)0xFFFFFFFFFFFF)
+        public SetResetDevice() : base(0xFFFFFFFFFFFF)
         {
 
         }

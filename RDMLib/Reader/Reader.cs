@@ -137,7 +137,7 @@ namespace RDMLib.Reader
                         case RDMEnums.RDM_PID.ELVABEX_INTERNAL_COLOR_CALIBRATION_DATA_NO_SAVE:
                             return new RDMLib.Packages.Set.SetColorCalibrationDataPackage(p);
                         case RDMEnums.RDM_PID.ELVABEX_INTERNAL_MODULE_CALIBRATIONDATA_STORE:
-                            return new RDMLib.Packages.Set.SeModuleCalibrationDataPackage(p);
+                            return new RDMLib.Packages.Set.SetModuleCalibrationDataPackage(p);
                         case RDMEnums.RDM_PID.ELVABEX_INTERNAL_CALIBRATION_LEVELS:
                             return new RDMLib.Packages.Set.SetLedCalibrationPackage(p);
                         case RDMEnums.RDM_PID.ELVABEX_INTERNAL_SET_SERIAL:
@@ -253,13 +253,13 @@ namespace RDMLib.Reader
                         // upper bytes stay zero, and the bytes are read in host byte order
                         // (little-endian on .NET Framework), not the wire's big-endian order.
                         // Comparisons against SourceUID elsewhere must use the same conversion.
-                        byte[] destTemp = new byte[8];
-                        Array.Copy(data, 3, destTemp, 0, 6);
-                        p.DestinationUID = BitConverter.ToUInt64(destTemp, 0);
-                        byte[] sourTemp = new byte[8];
-                        Array.Copy(data, 9, sourTemp, 0, 6);
+                        byte[] destinationBytes = new byte[8];
+                        Array.Copy(data, 3, destinationBytes, 0, 6);
+                        p.DestinationUID = BitConverter.ToUInt64(destinationBytes, 0);
+                        byte[] sourceBytes = new byte[8];
+                        Array.Copy(data, 9, sourceBytes, 0, 6);
 
-                        p.SourceUID = BitConverter.ToUInt64(sourTemp, 0);
+                        p.SourceUID = BitConverter.ToUInt64(sourceBytes, 0);
                         p.TransactionNumber = data[15];
                         p.PortID = data[16];
                         p.MessageCount = data[17];
@@ -283,19 +283,19 @@ namespace RDMLib.Reader
                         // The received checksum is the 16-bit big-endian value that follows the
                         // parameter data. When the length byte is consistent, those are the last
                         // two bytes of the frame.
-                        ushort calcSum = (ushort)(data[24 + p.MessageDataBlock.ParameterDataLength] << 8 | data[24 + p.MessageDataBlock.ParameterDataLength + 1]);
+                        ushort receivedSum = (ushort)(data[24 + p.MessageDataBlock.ParameterDataLength] << 8 | data[24 + p.MessageDataBlock.ParameterDataLength + 1]);
 
-                        ushort myCalcSum = 0;
+                        ushort calculatedSum = 0;
 
                         // The checksum is the sum of every byte before the checksum itself, start
                         // code included, truncated to 16 bits. The ushort addition wraps silently,
                         // so overflow matches the sender's arithmetic instead of failing.
                         for (int i = 0; i < data.Length - 2; i++)
                         {
-                            myCalcSum += data[i];
+                            calculatedSum += data[i];
                         }
 
-                        if (myCalcSum == calcSum)
+                        if (calculatedSum == receivedSum)
                         {
                             return p;
                         }

@@ -94,7 +94,6 @@ namespace RDMLib.Reader
                 lock (_queueLock)
                 {
                     var oftype = _queue.Where(o => o is T);
-                    int count = oftype.Count();
                     var specific = oftype.Where(o => o.SourceUID == source);
                     if (specific.Count() > 0)
                     {
@@ -154,16 +153,16 @@ namespace RDMLib.Reader
             List<byte> data = new List<byte>();
 
             DateTime _started = DateTime.Now;
-            byte[] temp;
+            byte[] chunk;
             int noData = 0;
 
             // Collects everything read within MaxReadTime as a single discovery record. It stops
             // early after more than ten empty reads in a row, about ten milliseconds of silence.
             while ((DateTime.Now - _started).TotalMilliseconds < MaxReadTime)
             {
-                temp = read();
+                chunk = read();
 
-                if (temp == null)
+                if (chunk == null)
                 {
                     Thread.Sleep(1);
                     noData++;
@@ -175,7 +174,7 @@ namespace RDMLib.Reader
                 else
                 {
                     noData = 0;
-                    data.AddRange(temp);
+                    data.AddRange(chunk);
                 }
             }
 
@@ -222,7 +221,7 @@ namespace RDMLib.Reader
                         if (record == null)
                             return false;
 
-                        ReceivedPackage p = null;
+                        ReceivedPackage p;
 
                         // The expected-PID override applies to every frame with that parameter ID
                         // until SetExpectedPIDPackage clears the flag.

@@ -68,8 +68,8 @@ namespace EvdeDor.Models.Groups
         {
             // The date is sent as year minus 2000, month and day in local time, with each part
             // stored as a byte.
-            SeModuleCalibrationDataPackage p1 = new SeModuleCalibrationDataPackage(iDev.Device.RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 8, "");
-            Writer.SendAndRecievePackage<SeModuleCalibrationDataPackage>(p1, 1000);
+            SetModuleCalibrationDataPackage p1 = new SetModuleCalibrationDataPackage(iDev.Device.RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 8, "");
+            Writer.SendAndRecievePackage<SetModuleCalibrationDataPackage>(p1, 1000);
         }
     }
     /// <summary>

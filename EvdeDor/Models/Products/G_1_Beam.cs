@@ -574,7 +574,7 @@ namespace EvdeDor.Models.Products
 		public void StoreColorCalibration()
 		{
 			// The year is stored as an offset from 2000 in one byte, so it wraps after 2255.
-			var request = new SeModuleCalibrationDataPackage(RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)(DateTime.Now.Month), (byte)(DateTime.Now.Day), 8, "");
+			var request = new SetModuleCalibrationDataPackage(RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)(DateTime.Now.Month), (byte)(DateTime.Now.Day), 8, "");
 			Writer.PushToQueue(request);
 		}
 		#endregion

@@ -417,7 +417,7 @@ namespace EvdeDor.Models.Products
         public void StoreColorCalibration()
         {
             // The date is sent as year minus 2000, month and day, e.g. a year of 2024 becomes 24.
-            var p = new SeModuleCalibrationDataPackage(RDMDevice.UID,
+            var p = new SetModuleCalibrationDataPackage(RDMDevice.UID,
                 (ushort)0,
                 (byte)(DateTime.Now.Year-2000),(byte)DateTime.Now.Month,(byte)DateTime.Now.Day,
                 8,

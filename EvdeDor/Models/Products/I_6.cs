@@ -488,7 +488,7 @@ namespace EvdeDor.Models.Products
         {
             // The year is sent as one byte counted from 2000, so 2024 goes out as 24; month and
             // day are sent as they are.
-            var package = new SeModuleCalibrationDataPackage(this.RDMDevice.UID, 0x0000, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 0x0008, "");
+            var package = new SetModuleCalibrationDataPackage(this.RDMDevice.UID, 0x0000, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 0x0008, "");
             RDMLib.RDMLib.Writer.PushToQueue(package);
         }
 

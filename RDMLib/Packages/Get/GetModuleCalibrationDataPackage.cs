@@ -52,7 +52,7 @@ namespace RDMLib.Packages.Get
         /// <summary>
         /// The index goes out as two bytes in host order, matching the length of 2 set above.
         /// </summary>
-        public GetModuleCalibrationDataPackage(ulong destination, UInt16 moduleIndex) : base(destination) { _mb.ParameterData.AddRange(BitConverter.GetBytes((UInt16)moduleIndex)); }
+        public GetModuleCalibrationDataPackage(ulong destination, UInt16 moduleIndex) : base(destination) { _mb.ParameterData.AddRange(BitConverter.GetBytes(moduleIndex)); }
         
         internal GetModuleCalibrationDataPackage(ReceivedPackage p) : base(p)
         {

@@ -29,7 +29,7 @@ namespace RDMLib.Packages.Get
                     case DataType.E120_DS_ASCII:
                         // Uses ParameterDataLength rather than the list count, so the declared
                         // length bounds the string.
-                        return Encoding.ASCII.GetString(_mb.ParameterData.ToArray(), 0, (int)_mb.ParameterDataLength);
+                        return Encoding.ASCII.GetString(_mb.ParameterData.ToArray(), 0, _mb.ParameterDataLength);
                     default:
                         Console.WriteLine("Data type not implemented for PID, returning max value of a byte");
                         return (byte)255;

@@ -45,7 +45,7 @@ namespace RDMLib.Packages.Set
         {
             // BitConverter gives host order, which is little-endian on Windows; reversing puts the
             // most significant byte first. Example: 0x1234 is sent as 0x12, 0x34.
-            _mb.ParameterData.AddRange(BitConverter.GetBytes((UInt16)function).Reverse());
+            _mb.ParameterData.AddRange(BitConverter.GetBytes(function).Reverse());
             _mb.ParameterDataLength = (byte)_mb.ParameterData.Count;
             _mb.ParameterID = (RDMEnums.RDM_PID)PID;
         }
@@ -60,7 +60,7 @@ namespace RDMLib.Packages.Set
         {
             // Same reversal for a signed 32-bit value: -2 (0xFFFFFFFE) is sent as FF FF FF FE,
             // four bytes in all.
-            _mb.ParameterData.AddRange(BitConverter.GetBytes((Int32)function).Reverse());
+            _mb.ParameterData.AddRange(BitConverter.GetBytes(function).Reverse());
             _mb.ParameterDataLength = (byte)_mb.ParameterData.Count;
             _mb.ParameterID = (RDMEnums.RDM_PID)PID;
         }
@@ -75,7 +75,7 @@ namespace RDMLib.Packages.Set
         {
             // Unsigned 32-bit value sent most significant byte first, e.g. 0x01020304 goes out as
             // 01 02 03 04.
-            _mb.ParameterData.AddRange(BitConverter.GetBytes((UInt32)function).Reverse());
+            _mb.ParameterData.AddRange(BitConverter.GetBytes(function).Reverse());
             _mb.ParameterDataLength = (byte)_mb.ParameterData.Count;
             _mb.ParameterID = (RDMEnums.RDM_PID)PID;
         }

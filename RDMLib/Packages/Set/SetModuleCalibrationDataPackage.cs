@@ -3,7 +3,7 @@ using System.Text;
 
 namespace RDMLib.Packages.Set
 {
-    public class SeModuleCalibrationDataPackage : ReceivedPackage
+    public class SetModuleCalibrationDataPackage : ReceivedPackage
     {
         private MessageDataBlock _mb = new MessageDataBlock()
         {
@@ -15,7 +15,7 @@ namespace RDMLib.Packages.Set
         /// The payload is module, year, month, day, location and tag. The ushort fields use host
         /// byte order.
         /// </summary>
-        public SeModuleCalibrationDataPackage(UInt64 destination, ushort module, byte year, byte month, byte day, ushort location, string tag) : base(destination)
+        public SetModuleCalibrationDataPackage(UInt64 destination, ushort module, byte year, byte month, byte day, ushort location, string tag) : base(destination)
         {
             _mb.ParameterData.AddRange(BitConverter.GetBytes(module));
             _mb.ParameterData.Add(year);
@@ -30,7 +30,7 @@ namespace RDMLib.Packages.Set
             _mb.ParameterDataLength = (byte)_mb.ParameterData.Count;
         }
 
-        public SeModuleCalibrationDataPackage(ReceivedPackage p) : base(p)
+        public SetModuleCalibrationDataPackage(ReceivedPackage p) : base(p)
         {
             _mb = p.MessageDataBlock;
         }
