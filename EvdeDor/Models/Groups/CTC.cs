@@ -25,13 +25,13 @@ namespace EvdeDor.Models.Groups
                 byte cval = device.Device.GetChannel(device.CTCChannel);
                 // CTCRange is checked before the function ranges, so any overlap goes to the
                 // percentage.
-                if (cval >= ((ICTC)device).CTCRange.Item1 && cval <= ((ICTC)device).CTCRange.Item2)
+                if (cval >= device.CTCRange.Item1 && cval <= device.CTCRange.Item2)
                 {
-                    return ExtensionMap.Map(cval, ((ICTC)device).CTCRange.Item1, ((ICTC)device).CTCRange.Item2, 0.0, 100.0);
+                    return ExtensionMap.Map(cval, device.CTCRange.Item1, device.CTCRange.Item2, 0.0, 100.0);
                 }
                 else
                 {
-                    foreach (CTCFunction ctcFunction in ((ICTC)device).CTCFunctions)
+                    foreach (CTCFunction ctcFunction in device.CTCFunctions)
                     {
                         if (cval >= ctcFunction.Range.Item1 && cval <= ctcFunction.Range.Item2)
                         {
@@ -49,7 +49,7 @@ namespace EvdeDor.Models.Groups
                 // fixed culture so that it does not depend on locale.
                 if (value is IConvertible)
                 {
-                    byte newCVal = (byte)ExtensionMap.Map(((IConvertible)value).ToDouble(new CultureInfo("EN-US")), 0, 100, ((ICTC)device).CTCRange.Item1, ((ICTC)device).CTCRange.Item2);
+                    byte newCVal = (byte)ExtensionMap.Map(((IConvertible)value).ToDouble(new CultureInfo("EN-US")), 0, 100, device.CTCRange.Item1, device.CTCRange.Item2);
                     device.Device.SetChannel(device.CTCChannel, newCVal);
                 }
                 if (value is CTCFunction)

@@ -24,12 +24,12 @@ namespace EvdeDor.Models.Groups
         public ColorCalibrationDataSet GetColorCalibrationForPixel(ColorCalibrationPixel pix) 
         {
             // Pixel, colour and dataset are cast to byte, so ids above 255 wrap.
-            GetColorCalibrationDataPackage tmp = new GetColorCalibrationDataPackage(iDev.Device.RDMDevice.UID, (byte)pix.Pixel, (byte)pix.Color, (byte)pix.Dataset);
-            Writer.PushToQueue(tmp);
+            GetColorCalibrationDataPackage request = new GetColorCalibrationDataPackage(iDev.Device.RDMDevice.UID, (byte)pix.Pixel, (byte)pix.Color, (byte)pix.Dataset);
+            Writer.PushToQueue(request);
             // Waits up to one second for any reply of this type from the device; a reply to an
             // earlier request could be taken instead.
-            GetColorCalibrationDataPackage res = Reader.WaitForPackageOfTypeFrom<GetColorCalibrationDataPackage>(iDev.Device.RDMDevice.UID, TimeSpan.FromMilliseconds(1000));
-            if (res == null) 
+            GetColorCalibrationDataPackage reply = Reader.WaitForPackageOfTypeFrom<GetColorCalibrationDataPackage>(iDev.Device.RDMDevice.UID, TimeSpan.FromMilliseconds(1000));
+            if (reply == null) 
             {
                 // Null means no reply within the timeout; the caller decides whether to retry.
                 return null;
@@ -42,10 +42,10 @@ namespace EvdeDor.Models.Groups
                 Pixel = pix.Pixel,
                 Dataset = pix.Dataset,
                 Color = pix.Color,
-                X = res.X,
-                Y = res.Y,
-                Z = res.Z,
-                Temp = res.Temp
+                X = reply.X,
+                Y = reply.Y,
+                Z = reply.Z,
+                Temp = reply.Temp
             };
         }
         /// <summary>

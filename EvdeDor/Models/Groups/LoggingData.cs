@@ -106,12 +106,12 @@ namespace EvdeDor.Models.Groups
         {
             switch (this.Type)
             {
-                case DataType.TypeInt8: return (decimal)((sbyte)data[this.ArrayOffset]);
-                case DataType.TypeUInt8: return (decimal)data[this.ArrayOffset];
-                case DataType.TypeInt16: return (decimal)BitConverter.ToInt16(data, this.ArrayOffset);
-                case DataType.TypeUInt16: return (decimal)BitConverter.ToUInt16(data, this.ArrayOffset);
-                case DataType.TypeInt32: return (decimal)BitConverter.ToInt32(data, this.ArrayOffset);
-                case DataType.TypeUInt32: return (decimal)BitConverter.ToUInt32(data, this.ArrayOffset);
+                case DataType.TypeInt8: return (sbyte)data[this.ArrayOffset];
+                case DataType.TypeUInt8: return data[this.ArrayOffset];
+                case DataType.TypeInt16: return BitConverter.ToInt16(data, this.ArrayOffset);
+                case DataType.TypeUInt16: return BitConverter.ToUInt16(data, this.ArrayOffset);
+                case DataType.TypeInt32: return BitConverter.ToInt32(data, this.ArrayOffset);
+                case DataType.TypeUInt32: return BitConverter.ToUInt32(data, this.ArrayOffset);
                 // A NaN or infinite float, or a value beyond the decimal range, makes the cast
                 // throw OverflowException.
                 case DataType.TypeSingle: return (decimal)BitConverter.ToSingle(data, this.ArrayOffset);

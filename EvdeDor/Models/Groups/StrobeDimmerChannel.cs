@@ -17,9 +17,7 @@ namespace EvdeDor.Models.Groups
         {
             get
             {
-                double map = ((double)((Device)dev).GetChannel(Channel)).Map(0, 255, 0, 100);
-
-                return map;
+                return ((double)((Device)dev).GetChannel(Channel)).Map(0, 255, 0, 100);
             }
             set
             {

@@ -308,7 +308,7 @@ namespace EvdeDor.Models.Products
 		{
 			// A virtual device with no real RDM link; IsVirtual marks it so callers can tell it
 			// apart from hardware.
-			var virt = new G_1_Beam(new RDMDevice()
+			return new G_1_Beam(new RDMDevice()
 			{
 				DeviceDescription = "Virtual G-1 Beam",
 				DeviceInfo = new RDMLib.Models.DeviceInfo()
@@ -319,8 +319,6 @@ namespace EvdeDor.Models.Products
 			{
 				IsVirtual = true,
 			};
-
-			return virt;
 		}
 
 		/// <summary>

@@ -325,16 +325,16 @@ namespace EvdeDor.Models.Products
             // total.
             for(int x = 0; x < 10; x++)
             {
-                var p2 = new GetEffectAdjustPackage(RDMDevice.UID, true);
-                p2 = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetEffectAdjustPackage>(p2, 500, 10);
-                if(p2 != null)
+                var readBack = new GetEffectAdjustPackage(RDMDevice.UID, true);
+                readBack = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetEffectAdjustPackage>(readBack, 500, 10);
+                if(readBack != null)
                 {
                     var validSave = true;
                     // The comparison walks the length of the data read back, so
                     // EffectAdjustLastRecieved must be at least that long or indexing throws.
-                    for(int i = 0; i < p2.CalibrationData.Count; i++)
+                    for(int i = 0; i < readBack.CalibrationData.Count; i++)
                     {
-                        validSave &= p2.CalibrationData[i] == EffectAdjustLastRecieved[i];
+                        validSave &= readBack.CalibrationData[i] == EffectAdjustLastRecieved[i];
                     }
                     if(validSave)
                     {
@@ -387,21 +387,21 @@ namespace EvdeDor.Models.Products
 
         public ColorCalibrationDataSet GetColorCalibrationForPixel(ColorCalibrationPixel pix)
         {
-            var p = new GetColorCalibrationDataPackage(RDMDevice.UID, (byte)pix.Pixel, (byte)pix.Color, (byte)pix.Dataset);
-            Writer.PushToQueue(p);
-            var p2 = Reader.WaitForPackageOfTypeFrom<GetColorCalibrationDataPackage>(RDMDevice.UID, TimeSpan.FromMilliseconds(1000));
+            var request = new GetColorCalibrationDataPackage(RDMDevice.UID, (byte)pix.Pixel, (byte)pix.Color, (byte)pix.Dataset);
+            Writer.PushToQueue(request);
+            var reply = Reader.WaitForPackageOfTypeFrom<GetColorCalibrationDataPackage>(RDMDevice.UID, TimeSpan.FromMilliseconds(1000));
             // Color calibration gets 1000 ms, twice the wait used for the other reads.
-            if (p2 == null) { return null; }
+            if (reply == null) { return null; }
             return new ColorCalibrationDataSet
             {
                 Name = pix.Name,
                 Pixel = pix.Pixel,
                 Dataset = pix.Dataset,
                 Color = pix.Color,
-                X = p2.X,
-                Y = p2.Y,
-                Z = p2.Z,
-                Temp = p2.Temp,
+                X = reply.X,
+                Y = reply.Y,
+                Z = reply.Z,
+                Temp = reply.Temp,
             };
         }
 
@@ -418,7 +418,7 @@ namespace EvdeDor.Models.Products
         {
             // The date is sent as year minus 2000, month and day, e.g. a year of 2024 becomes 24.
             var p = new SetModuleCalibrationDataPackage(RDMDevice.UID,
-                (ushort)0,
+                0,
                 (byte)(DateTime.Now.Year-2000),(byte)DateTime.Now.Month,(byte)DateTime.Now.Day,
                 8,
                 "");
@@ -429,7 +429,7 @@ namespace EvdeDor.Models.Products
         {
             // The first argument is the count of real outputs, not counting the "Off" entry: six
             // entries give 5.
-            var p = new SetPwmOutputArrayPackage(RDMDevice.UID, (PwmChannels.Count-1), (int)channel, value);
+            var p = new SetPwmOutputArrayPackage(RDMDevice.UID, (PwmChannels.Count-1), channel, value);
             Writer.PushToQueue(p);
         }
     }

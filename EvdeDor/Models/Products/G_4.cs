@@ -11,7 +11,7 @@ namespace EvdeDor.Models.Products
 {
     public class G_4 : Device, IShutter, IDimmer, IMovingHead, IRGBDevice, IWirelessDMX, IZoomFocus, ICTC, IDMXPersonality, IUniqueId, ISerialNumber, IResetStatus, ISimpleErrors, IDisplayTest, IColorCalibration, IPwmOutput, IInternalDeviceCounters, ISetAbsoluteSensorCapture, IEffectAdjustValue, IDefaultSettings, IWheels
     {
-        public Device Device { get { return (Device)this; } }
+        public Device Device { get { return this; } }
 
         Shutter shutter;
 

@@ -19,7 +19,7 @@ namespace EvdeDor.Models.Products
 
     {
         /// <inheritdoc />
-        public Device Device { get { return this as Device; } }
+        public Device Device { get { return this; } }
 
         /// <inheritdoc />
         public ChannelResolution PanResolution { get { return ChannelResolution.bit16; } }
@@ -554,16 +554,16 @@ namespace EvdeDor.Models.Products
             //The datasheet says this takes a while, so we are going to try and save the values 10 times and verify them each time
             for (int i = 0; i < 10; i++)
             {
-                var v = new GetEffectAdjustPackage(RDMDevice.UID, true);
-                v = Writer.SendAndRecievePackage(v, 500, 10);
-                if (v != null)
+                var readBack = new GetEffectAdjustPackage(RDMDevice.UID, true);
+                readBack = Writer.SendAndRecievePackage(readBack, 500, 10);
+                if (readBack != null)
                 {
                     var same = true;
                     // The loop walks the readback's length and indexes EffectAdjustLastRecieved by
                     // the same position, so the sent list must be at least as long as the
                     // readback. An empty readback leaves same true and counts as confirmed.
-                    for (int o = 0; o < v.CalibrationData.Count; o++)
-                        same &= v.CalibrationData[o] == EffectAdjustLastRecieved[o];
+                    for (int o = 0; o < readBack.CalibrationData.Count; o++)
+                        same &= readBack.CalibrationData[o] == EffectAdjustLastRecieved[o];
                     if (same) break; //This means we confirmed that the values were saved and correct
                 }
                 // This only runs when the readback was missing or different, because a match
@@ -593,9 +593,9 @@ namespace EvdeDor.Models.Products
             Writer.PushToQueue(package);
             // The request is queued without blocking, and the reply is awaited for 500 ms. Callers
             // must handle null on timeout.
-            var r = Reader.WaitForPackageOfTypeFrom<GetDeviceResetStatus>(RDMDevice.UID, TimeSpan.FromMilliseconds(500));
-            if (r == null) return null;
-            return r.ResetBytes;
+            var reply = Reader.WaitForPackageOfTypeFrom<GetDeviceResetStatus>(RDMDevice.UID, TimeSpan.FromMilliseconds(500));
+            if (reply == null) return null;
+            return reply.ResetBytes;
         }
 
         /// <inheritdoc />
@@ -603,11 +603,11 @@ namespace EvdeDor.Models.Products
         {
             var package = new GetLedDisplayTest(RDMDevice.UID);
             Writer.PushToQueue(package);
-            var r = Reader.WaitForPackageOfTypeFrom<GetLedDisplayTest>(RDMDevice.UID, TimeSpan.FromMilliseconds(500));
+            var reply = Reader.WaitForPackageOfTypeFrom<GetLedDisplayTest>(RDMDevice.UID, TimeSpan.FromMilliseconds(500));
             // A timeout returns 0, which a caller cannot tell apart from a device that really
             // reports 0.
-            if (r == null) return 0;
-            return r.DisplayTest;
+            if (reply == null) return 0;
+            return reply.DisplayTest;
         }
         /// <inheritdoc />
         public void SetDisplayTest(SetDisplay value)

@@ -463,7 +463,7 @@ namespace EvdeDor.Models.Products
             {
                 return null;
             }
-            var returnData = new ColorCalibrationDataSet()
+            return new ColorCalibrationDataSet()
             {
                 Name = pix.Name,
                 Pixel = pix.Pixel,
@@ -474,7 +474,6 @@ namespace EvdeDor.Models.Products
                 Z = response.Z,
                 Temp = response.Temp
             };
-            return returnData;
         }
         public void SetColorCalibration(ColorCalibrationDataSet dataset)
         {

@@ -327,7 +327,7 @@ namespace EvdeDor.Models.Products
         /// <summary>
         /// The CTC channel range runs from 5 to 255 inclusive.
         /// </summary>
-        public (byte min, byte max) CTCRange { get { return ((byte)5, (byte)255); } }
+        public (byte min, byte max) CTCRange { get { return (5, 255); } }
 
         public List<CTCFunction> CTCFunctions
         {
