@@ -48,10 +48,10 @@ namespace L_3_Configuration_Tool.ViewModels
                 NotifyPropertyChanged(nameof(ConnectionColor));
         }
 
-        private void Devices_DiscoveredItem(int obj)
+        private void Devices_DiscoveredItem(int count)
         {
             // Stores the count passed by the list event; nothing here counts devices itself.
-            DiscoveredDevices = obj;
+            DiscoveredDevices = count;
 
             NotifyPropertyChanged(nameof(DiscoveredDevices));
         }

@@ -29,14 +29,14 @@ namespace L_3_Configuration_Tool.ViewModels
             {
                 // Builds fresh wrappers on every read, so each notification for Devices replaces
                 // the whole list and its item view models.
-                var tmpList = new ObservableCollection<DeviceItemViewModel>();
+                var items = new ObservableCollection<DeviceItemViewModel>();
 
                 foreach (var device in App.devList.Where(d => d is L_3_Base))
                 {
-                    tmpList.Add(new DeviceItemViewModel(device));
+                    items.Add(new DeviceItemViewModel(device));
                 }
                
-                return tmpList;
+                return items;
             }
         }       
 
@@ -61,16 +61,16 @@ namespace L_3_Configuration_Tool.ViewModels
                     return;
                 }
 
-                List<Device> tmpList = new List<Device>();
+                List<Device> selected = new List<Device>();
                 foreach (var o in value)
                 {
                     // Items that are not device wrappers are skipped.
                     if (o is DeviceItemViewModel)
                     {
-                        tmpList.Add((o as DeviceItemViewModel).dev);
+                        selected.Add((o as DeviceItemViewModel).dev);
                     }
                 }
-                App.SelectedDevices = new List<Device>(tmpList);
+                App.SelectedDevices = new List<Device>(selected);
 
                 NotifyPropertyChanged(nameof(SelectedDevices));
             }

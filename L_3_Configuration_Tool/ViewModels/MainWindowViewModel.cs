@@ -14,16 +14,16 @@ namespace L_3_Configuration_Tool.ViewModels
         {
             get
             {
-                var v = Assembly.GetEntryAssembly().GetName().Version;
+                var version = Assembly.GetEntryAssembly().GetName().Version;
 
-                string vString = string.Format("{0}.{1}", v.Major, v.Minor);
+                string versionText = string.Format("{0}.{1}", version.Major, version.Minor);
 
                 // The title is read from the executing assembly but the version from the entry
                 // assembly.
-                AssemblyTitleAttribute result =
+                AssemblyTitleAttribute titleAttribute =
                 (AssemblyTitleAttribute)System.Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute));
 
-                return result.Title.ToString() + " " + vString;
+                return titleAttribute.Title.ToString() + " " + versionText;
             }
         }
 

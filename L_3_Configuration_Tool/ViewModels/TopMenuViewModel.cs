@@ -165,11 +165,11 @@ namespace L_3_Configuration_Tool.ViewModels
                 // Personalities are offered only for selections of a single product, and they are
                 // taken from the first device.
                 if (App.SelectedDevices.All(d => d.ProductName.Equals(ProductName))) {
-                    ObservableCollection<string> tmp = new ObservableCollection<string>();
+                    ObservableCollection<string> modeNames = new ObservableCollection<string>();
                     foreach (var v in (App.SelectedDevices.First() as IDMXPersonality).DMXPersonalities.Distinct()) {
-                        tmp.Add(v.ToString());
+                        modeNames.Add(v.ToString());
                     }
-                    _availableDMXModes = new ObservableCollection<string>(tmp);
+                    _availableDMXModes = new ObservableCollection<string>(modeNames);
                 } else {
                     _availableDMXModes = new ObservableCollection<string>();
                 }
@@ -219,11 +219,11 @@ namespace L_3_Configuration_Tool.ViewModels
                 // Loss modes are offered only when every selected device has the same list in the
                 // same order.
                 if (App.SelectedDevices.All(d => (d as IDmxLossFunction).DmxLossFunctions.SequenceEqual(DmxLossFunctions))) {
-                    ObservableCollection<string> tmp = new ObservableCollection<string>();
+                    ObservableCollection<string> modeNames = new ObservableCollection<string>();
                     foreach (var v in (App.SelectedDevices.First() as IDmxLossFunction).DmxLossFunctions.Distinct()) {
-                        tmp.Add(v.ToString());
+                        modeNames.Add(v.ToString());
                     }
-                    _availableDMXLossModes = new ObservableCollection<string>(tmp);
+                    _availableDMXLossModes = new ObservableCollection<string>(modeNames);
                 } else {
                     _availableDMXLossModes = new ObservableCollection<string>();
                 }
@@ -270,11 +270,11 @@ namespace L_3_Configuration_Tool.ViewModels
             } else {
                 List<DmxStartupFunction> DmxStartUpFunctions = (App.SelectedDevices.First() as IDmxStartupFunction).DmxStartupFunctions;
                 if (App.SelectedDevices.All(d => (d as IDmxStartupFunction).DmxStartupFunctions.SequenceEqual(DmxStartUpFunctions))) {
-                    ObservableCollection<string> tmp = new ObservableCollection<string>();
+                    ObservableCollection<string> modeNames = new ObservableCollection<string>();
                     foreach (var v in (App.SelectedDevices.First() as IDmxStartupFunction).DmxStartupFunctions.Distinct()) {
-                        tmp.Add(v.ToString());
+                        modeNames.Add(v.ToString());
                     }
-                    _availableDMXStartUpModes = new ObservableCollection<string>(tmp);
+                    _availableDMXStartUpModes = new ObservableCollection<string>(modeNames);
                 } else {
                     _availableDMXStartUpModes = new ObservableCollection<string>();
                 }
@@ -305,10 +305,10 @@ namespace L_3_Configuration_Tool.ViewModels
                     // An empty entry means address 0. short.Parse throws on text outside
                     // -32768..32767, and that exception escapes the command. The value goes to
                     // every selected device unchanged.
-                    int tmp = (string)obj == "" ? 0 : short.Parse((string)obj);
-                    if (tmp != DMXAddress) {
+                    int address = (string)obj == "" ? 0 : short.Parse((string)obj);
+                    if (address != DMXAddress) {
                         foreach (Device d in App.SelectedDevices)
-                            d.SetDmxAddress(tmp);
+                            d.SetDmxAddress(address);
                         NotifyPropertyChanged("DMXAddress");
                         ReloadDevices(App.SelectedDevices);
                     }
@@ -358,11 +358,11 @@ namespace L_3_Configuration_Tool.ViewModels
                 // well as content. Otherwise the list is left empty, so that a mode missing on
                 // some device cannot be picked.
                 if (App.SelectedDevices.All(d => (d as IBaseWhite).BaseWhiteModes.SequenceEqual(baseWhiteModes))) {
-                    ObservableCollection<string> tmp = new ObservableCollection<string>();
+                    ObservableCollection<string> modeNames = new ObservableCollection<string>();
                     foreach (var v in (App.SelectedDevices.First() as IBaseWhite).BaseWhiteModes.Distinct()) {
-                        tmp.Add(v.ToString());
+                        modeNames.Add(v.ToString());
                     }
-                    _availableBaseWhiteModes = new ObservableCollection<string>(tmp);
+                    _availableBaseWhiteModes = new ObservableCollection<string>(modeNames);
                 } else {
                     _availableBaseWhiteModes = new ObservableCollection<string>();
                 }
@@ -418,14 +418,14 @@ namespace L_3_Configuration_Tool.ViewModels
             } else {
                 int PowerLimitModesCount = (App.SelectedDevices.First() as L_3_Base).PowerLimitModes.Count;
                 if (App.SelectedDevices.All(d => (d as L_3_Base).PowerLimitModes.Count() == PowerLimitModesCount)) {
-                    ObservableCollection<string> tmp = new ObservableCollection<string>();
+                    ObservableCollection<string> modeNames = new ObservableCollection<string>();
                     // The device with the fewest modes is chosen, but the check above only lets
                     // through selections whose counts all match. So this lists the first device's
                     // power limit modes; their names are not compared across devices.
                     foreach (var v in (App.SelectedDevices.OrderBy(d => (d as L_3_Base).PowerLimitModes.Count()).First() as L_3_Base).PowerLimitModes.Distinct()) {
-                        tmp.Add(v.ToString());
+                        modeNames.Add(v.ToString());
                     }
-                    _availablePowerLimitModes = new ObservableCollection<string>(tmp);
+                    _availablePowerLimitModes = new ObservableCollection<string>(modeNames);
                 } else {
                     _availablePowerLimitModes = new ObservableCollection<string>();
                 }
@@ -484,16 +484,16 @@ namespace L_3_Configuration_Tool.ViewModels
 
                 foreach (Device d in App.SelectedDevices) {
                     if (!(d as IFrequencyMode).CurrentFrequencyMode.Name.Equals(value)) {
-                        FrequencyModeDescription tmp = (d as IFrequencyMode).FrequencyModes.Find(m => m.Name.Contains(value));
-                        (d as IFrequencyMode).CurrentFrequencyMode = tmp;
+                        FrequencyModeDescription mode = (d as IFrequencyMode).FrequencyModes.Find(m => m.Name.Contains(value));
+                        (d as IFrequencyMode).CurrentFrequencyMode = mode;
                         // The device's frequency is clamped to the new mode's range through
                         // ChangeFrequency. Frequency here is the shared value of the whole
                         // selection, or -1 when devices differ; -1 is always below MinFrequency,
                         // so a mixed selection is pushed to the new mode's minimum.
-                        if (Frequency > tmp.MaxFrequency) {
-                            ChangeFrequency.Execute(tmp.MaxFrequency.ToString());
-                        } else if (Frequency < tmp.MinFrequency) {
-                            ChangeFrequency.Execute(tmp.MinFrequency.ToString());
+                        if (Frequency > mode.MaxFrequency) {
+                            ChangeFrequency.Execute(mode.MaxFrequency.ToString());
+                        } else if (Frequency < mode.MinFrequency) {
+                            ChangeFrequency.Execute(mode.MinFrequency.ToString());
                         }
                         DevHasChanged = true;
                     }
@@ -510,11 +510,11 @@ namespace L_3_Configuration_Tool.ViewModels
             } else {
                 List<FrequencyModeDescription> FrequencyModes = (App.SelectedDevices.First() as IFrequencyMode).FrequencyModes;
                 if (App.SelectedDevices.All(d => (d as IFrequencyMode).FrequencyModes.SequenceEqual(FrequencyModes))) {
-                    ObservableCollection<string> tmp = new ObservableCollection<string>();
+                    ObservableCollection<string> modeNames = new ObservableCollection<string>();
                     foreach (var v in (App.SelectedDevices.First() as IFrequencyMode).FrequencyModes.Distinct()) {
-                        tmp.Add(v.ToString());
+                        modeNames.Add(v.ToString());
                     }
-                    _availableFrequencyModes = new ObservableCollection<string>(tmp);
+                    _availableFrequencyModes = new ObservableCollection<string>(modeNames);
                 } else {
                     _availableFrequencyModes = new ObservableCollection<string>();
                 }
@@ -544,19 +544,19 @@ namespace L_3_Configuration_Tool.ViewModels
                     // An empty entry becomes 0, which the loop below raises to each device's
                     // MinFrequency. ushort.Parse throws on text that is not a number from 0 to
                     // 65535, so the mask on the input field must keep the text in that range.
-                    int tmp = (string)obj == "" ? 0 : ushort.Parse((string)obj);
-                    if (tmp != Frequency) {
+                    int frequency = (string)obj == "" ? 0 : ushort.Parse((string)obj);
+                    if (frequency != Frequency) {
                         foreach (Device d in App.SelectedDevices) {
                             FrequencyModeDescription f = (d as IFrequencyMode).CurrentFrequencyMode;
                             // Each device is clamped to its own current frequency mode, so one
                             // entered value can store different frequencies on devices in
                             // different modes. After that, Frequency reads -1.
-                            if (tmp > f.MaxFrequency)
+                            if (frequency > f.MaxFrequency)
                                 (d as iLedRefreshRate).Frequency = f.MaxFrequency;
-                            else if (tmp < f.MinFrequency)
+                            else if (frequency < f.MinFrequency)
                                 (d as iLedRefreshRate).Frequency = f.MinFrequency;
                             else
-                                (d as iLedRefreshRate).Frequency = (ushort)tmp;
+                                (d as iLedRefreshRate).Frequency = (ushort)frequency;
                         }
                         NotifyPropertyChanged("Frequency");
                         ReloadDevices(App.SelectedDevices);
