@@ -23,7 +23,7 @@ namespace L_3_Configuration_Tool.ViewModels
                 AssemblyTitleAttribute titleAttribute =
                 (AssemblyTitleAttribute)System.Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute));
 
-                return titleAttribute.Title.ToString() + " " + versionText;
+                return titleAttribute.Title + " " + versionText;
             }
         }
 

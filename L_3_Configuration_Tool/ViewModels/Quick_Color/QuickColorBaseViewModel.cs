@@ -14,8 +14,6 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
     /// </summary>
     abstract class QuickColorBaseViewModel : BaseViewModel
     {
-        private DateTime lastSend = DateTime.Now;
-
         /// <summary>
         /// Updates the quick color value on the device
         /// </summary>
@@ -195,7 +193,7 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
             {
                 // Preview values that arrive while the page is disabled or the preview is switched
                 // off are dropped entirely, including the stored preview colour.
-                if (QuickColorEnabled && ActivateColorPreview == true)
+                if (QuickColorEnabled && ActivateColorPreview)
                 {
                     _selectedColorPreview = value;
                     // The channels change without notifications, so the dialog is not flooded

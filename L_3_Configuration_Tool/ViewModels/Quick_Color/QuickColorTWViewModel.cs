@@ -279,10 +279,9 @@ namespace L_3_Configuration_Tool.ViewModels.Quick_Color
 
             if ((DateTime.Now - lastSend).TotalMilliseconds > 50)
             {
-                byte colorCTC = GetColorCTCFromColorPicker(SelectedColor);
                 // Writes the field directly, because the ColorCTC setter would move the picker
                 // back to its fitted color.
-                _colorCTC = colorCTC;
+                _colorCTC = GetColorCTCFromColorPicker(SelectedColor);
                 // This runs only after the throttle check has passed, and it sets lastSend again
                 // itself.
                 UpdateQuickColorFromCTC();
