@@ -56,15 +56,15 @@ namespace EvdeDor
                 return;
 
             IsUpdating = true;
-            List<RDMLib.Models.Device> recived_devices = new List<RDMLib.Models.Device>();
-            _discovery.Discover(recived_devices, Force);
+            List<RDMLib.Models.Device> receivedDevices = new List<RDMLib.Models.Device>();
+            _discovery.Discover(receivedDevices, Force);
 
             // Reports the list size plus the new finds, so known fixtures found again count twice.
-            DiscoveredItem?.Invoke(Count + recived_devices.Count);
+            DiscoveredItem?.Invoke(Count + receivedDevices.Count);
 
             lock (Lock)
             {
-                foreach (var dev in recived_devices)
+                foreach (var dev in receivedDevices)
                 {
                     // remove from list to udpate
                     if (this.Where(o => o.RDMDevice.UID == dev.UID).Count() != 0 ){

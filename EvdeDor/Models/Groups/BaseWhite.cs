@@ -47,21 +47,21 @@ namespace EvdeDor.Models.Groups
                 {
                     return this._baseWhiteMode;
                 }
-                GetBaseWhitePackage gbp = new GetBaseWhitePackage(dev.Device.RDMDevice.UID);
-                gbp = Writer.SendAndRecievePackage<GetBaseWhitePackage>(gbp, 200, 10);
-                if (gbp == null)
+                GetBaseWhitePackage package = new GetBaseWhitePackage(dev.Device.RDMDevice.UID);
+                package = Writer.SendAndRecievePackage<GetBaseWhitePackage>(package, 200, 10);
+                if (package == null)
                 {
                     // Null means no reply arrived; a reply with a value not in BaseWhiteModes also
                     // gives null through Find.
                     return null;
                 }
-                return dev.BaseWhiteModes.Find(x => x.CTCValue == gbp.BaseWhiteValue);
+                return dev.BaseWhiteModes.Find(x => x.CTCValue == package.BaseWhiteValue);
             }
             set
             {
                 // Throws if value is null, because CTCValue is read before anything is sent.
-                SetBaseWhitePackage sbwp = new SetBaseWhitePackage(dev.Device.RDMDevice.UID, value.CTCValue);
-                Writer.PushToQueue(sbwp);
+                SetBaseWhitePackage package = new SetBaseWhitePackage(dev.Device.RDMDevice.UID, value.CTCValue);
+                Writer.PushToQueue(package);
                 if (this.UseCachedValue)
                 {
                     // The set is only queued, so this read-back can run before the device has
@@ -72,14 +72,14 @@ namespace EvdeDor.Models.Groups
         }
         private void UpdateCachedBaseWhiteMode()
         {
-            GetBaseWhitePackage gbp = new GetBaseWhitePackage(dev.Device.RDMDevice.UID);
-            gbp = Writer.SendAndRecievePackage<GetBaseWhitePackage>(gbp, 200, 10);
-            if (gbp == null)
+            GetBaseWhitePackage package = new GetBaseWhitePackage(dev.Device.RDMDevice.UID);
+            package = Writer.SendAndRecievePackage<GetBaseWhitePackage>(package, 200, 10);
+            if (package == null)
             {
                 this._baseWhiteMode = null;
                 return;
             }
-            this._baseWhiteMode = dev.BaseWhiteModes.Find(x => x.CTCValue == gbp.BaseWhiteValue);
+            this._baseWhiteMode = dev.BaseWhiteModes.Find(x => x.CTCValue == package.BaseWhiteValue);
         }
     }
 
@@ -118,8 +118,8 @@ namespace EvdeDor.Models.Groups
             }
             else
             {
-                BaseWhiteMode tmp = (BaseWhiteMode)obj;
-                return Name == tmp.Name && CTCValue == tmp.CTCValue;
+                BaseWhiteMode other = (BaseWhiteMode)obj;
+                return Name == other.Name && CTCValue == other.CTCValue;
             }
         }
         /// <summary>

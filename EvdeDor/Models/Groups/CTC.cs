@@ -44,7 +44,7 @@ namespace EvdeDor.Models.Groups
             set
             {
                 // Any new value ends a fade still running from an earlier one.
-                aTimer?.Dispose();
+                fadeTimer?.Dispose();
                 // Numeric values are mapped from 0-100 into CTCRange, and the conversion uses a
                 // fixed culture so that it does not depend on locale.
                 if (value is IConvertible)
@@ -54,44 +54,44 @@ namespace EvdeDor.Models.Groups
                 }
                 if (value is CTCFunction)
                 {
-                    CTCFunction cf = value as CTCFunction;
+                    CTCFunction function = value as CTCFunction;
                     // Writes the midpoint of the function's range, so range 10-20 writes 15, and
                     // the getter maps it back to that function.
-                    device.Device.SetChannel(device.CTCChannel, (byte)(cf.Range.Item1 + (cf.Range.Item2 - cf.Range.Item1) / 2f));
+                    device.Device.SetChannel(device.CTCChannel, (byte)(function.Range.Item1 + (function.Range.Item2 - function.Range.Item1) / 2f));
                 }
                 if (value is CTCFadingFunction)
                 {
-                    CTCFadingFunction cff = value as CTCFadingFunction;
-                    fading = cff;
-                    cff.fadingValues = new CTCFadingFunction.FadingValues()
+                    CTCFadingFunction fadingFunction = value as CTCFadingFunction;
+                    fading = fadingFunction;
+                    fadingFunction.fadingValues = new CTCFadingFunction.FadingValues()
                     {
-                        StartValue = cff.Range.Item1,
-                        EndValue = cff.Range.Item2,
-                        StepSize = (float)((cff.Range.Item2 - cff.Range.Item1) / (cff.DurationSeconds / (FadingUpdateRatems / 1000.0))),
+                        StartValue = fadingFunction.Range.Item1,
+                        EndValue = fadingFunction.Range.Item2,
+                        StepSize = (float)((fadingFunction.Range.Item2 - fadingFunction.Range.Item1) / (fadingFunction.DurationSeconds / (FadingUpdateRatems / 1000.0))),
                         CurrentStep = 0
                     };
-                    aTimer = new System.Timers.Timer(100);
-                    aTimer.Elapsed += OnTimedEvent;
-                    aTimer.AutoReset = true;
-                    aTimer.Enabled = true;
+                    fadeTimer = new System.Timers.Timer(FadingUpdateRatems);
+                    fadeTimer.Elapsed += OnTimedEvent;
+                    fadeTimer.AutoReset = true;
+                    fadeTimer.Enabled = true;
             }
         }
         }
-        private System.Timers.Timer aTimer;
+        private System.Timers.Timer fadeTimer;
         private CTCFadingFunction fading;
         int FadingUpdateRatems = 100;
         private void OnTimedEvent(Object source, System.Timers.ElapsedEventArgs e)
         {
 
             // The fade assigned last; each tick steps on from its start and ends on its end value.
-            CTCFadingFunction fun = fading;
-            byte stepSize = (byte)Math.Min(fun.fadingValues.StartValue + fun.fadingValues.CurrentStep, fun.fadingValues.EndValue);
-            fun.fadingValues.CurrentStep += fun.fadingValues.StepSize;
-            device.Device.SetChannel(device.CTCChannel, stepSize);
-            System.Console.Write(stepSize);
-            if (stepSize >= fun.fadingValues.EndValue)
+            CTCFadingFunction fade = fading;
+            byte level = (byte)Math.Min(fade.fadingValues.StartValue + fade.fadingValues.CurrentStep, fade.fadingValues.EndValue);
+            fade.fadingValues.CurrentStep += fade.fadingValues.StepSize;
+            device.Device.SetChannel(device.CTCChannel, level);
+            System.Console.Write(level);
+            if (level >= fade.fadingValues.EndValue)
             {
-                aTimer.Stop();
+                fadeTimer.Stop();
             }
         }
     }

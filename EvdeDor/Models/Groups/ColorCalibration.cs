@@ -55,10 +55,10 @@ namespace EvdeDor.Models.Groups
         /// <param name="dataset">The dataset to send to the device.</param>
         public void SetColorCalibration(ColorCalibrationDataSet dataset) 
         {
-            SetColorCalibrationDataPackage d1 = new SetColorCalibrationDataPackage(iDev.Device.RDMDevice.UID, (byte)dataset.Pixel, (byte)dataset.Color, (byte)dataset.Dataset , dataset.X, dataset.Y, dataset.Z, dataset.Temp);
+            SetColorCalibrationDataPackage package = new SetColorCalibrationDataPackage(iDev.Device.RDMDevice.UID, (byte)dataset.Pixel, (byte)dataset.Color, (byte)dataset.Dataset , dataset.X, dataset.Y, dataset.Z, dataset.Temp);
             // The result of the send is discarded, so a missing acknowledgement is not reported to
             // the caller.
-            Writer.SendAndRecievePackage<SetColorCalibrationDataPackage>(d1, 500);
+            Writer.SendAndRecievePackage<SetColorCalibrationDataPackage>(package, 500);
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace EvdeDor.Models.Groups
         {
             // The date is sent as year minus 2000, month and day in local time, with each part
             // stored as a byte.
-            SetModuleCalibrationDataPackage p1 = new SetModuleCalibrationDataPackage(iDev.Device.RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 8, "");
-            Writer.SendAndRecievePackage<SetModuleCalibrationDataPackage>(p1, 1000);
+            SetModuleCalibrationDataPackage package = new SetModuleCalibrationDataPackage(iDev.Device.RDMDevice.UID, 0, (byte)(DateTime.Now.Year - 2000), (byte)DateTime.Now.Month, (byte)DateTime.Now.Day, 8, "");
+            Writer.SendAndRecievePackage<SetModuleCalibrationDataPackage>(package, 1000);
         }
     }
     /// <summary>

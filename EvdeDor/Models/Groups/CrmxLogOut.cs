@@ -13,11 +13,11 @@ namespace EvdeDor.Models.Groups
 
         public void CrmxLogOutPerform() 
         {
-            SetCrmxLogOutPackage sclp = new SetCrmxLogOutPackage(dev.RDMDevice.UID);
+            SetCrmxLogOutPackage package = new SetCrmxLogOutPackage(dev.RDMDevice.UID);
             // The same log-out package is queued five times without waiting for any reply.
             for (int i = 0; i < 5; i++)
             {
-                RDMLib.RDMLib.Writer.PushToQueue(sclp);
+                RDMLib.RDMLib.Writer.PushToQueue(package);
             }
         }
     }

@@ -85,8 +85,8 @@ namespace EvdeDor.Models.Groups
             }
             else
             {
-                DmxLossFunction tmp = (DmxLossFunction)obj;
-                return (Name == tmp.Name && Value == tmp.Value);
+                DmxLossFunction other = (DmxLossFunction)obj;
+                return (Name == other.Name && Value == other.Value);
             }
         }
         /// <summary>

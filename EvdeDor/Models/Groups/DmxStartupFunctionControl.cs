@@ -83,8 +83,8 @@ namespace EvdeDor.Models.Groups
             }
             else
             {
-                DmxStartupFunction tmp = (DmxStartupFunction)obj;
-                return (Name == tmp.Name && Value == tmp.Value);
+                DmxStartupFunction other = (DmxStartupFunction)obj;
+                return (Name == other.Name && Value == other.Value);
             }
         }
         /// <summary>

@@ -26,8 +26,8 @@ namespace EvdeDor.Models.Groups
                 // fixture; up to ten waits of 200 ms each.
                 if (currentValue == null)
                 {
-                    GetFanModePackage p1 = new GetFanModePackage(dev.Device.RDMDevice.UID);
-                    RDMLib.RDMLib.Writer.PushToQueue(p1);
+                    GetFanModePackage request = new GetFanModePackage(dev.Device.RDMDevice.UID);
+                    RDMLib.RDMLib.Writer.PushToQueue(request);
                     GetFanModePackage resp = null;
                     for (int i = 0; resp == null && i < 10; i++)
                     {

@@ -304,7 +304,7 @@ namespace EvdeDor.Models.Products
         }
         #endregion
 
-        #region IUnqueueId
+        #region IUniqueId
         /// <summary>
         /// Return the chip ID
         /// </summary>
@@ -478,8 +478,8 @@ namespace EvdeDor.Models.Products
         {
             // The first argument is the highest PWM value in PwmChannels (7 entries, so 6), not
             // the channel being set.
-            SetPwmOutputArrayPackage spo = new SetPwmOutputArrayPackage(RDMDevice.UID, PwmChannels.Count - 1, channel, value);
-            RDMLib.RDMLib.Writer.PushToQueue(spo);
+            SetPwmOutputArrayPackage package = new SetPwmOutputArrayPackage(RDMDevice.UID, PwmChannels.Count - 1, channel, value);
+            RDMLib.RDMLib.Writer.PushToQueue(package);
         }
         #endregion
         #region StoreColorCalibration
@@ -536,18 +536,18 @@ namespace EvdeDor.Models.Products
             const int maximumRetries = 10;
             for (int i = 0; i < maximumRetries; i++)
             {
-                GetEffectAdjustPackage getEff = new GetEffectAdjustPackage(RDMDevice.UID, true);
-                getEff = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetEffectAdjustPackage>(getEff, 500, 10);
+                GetEffectAdjustPackage readBack = new GetEffectAdjustPackage(RDMDevice.UID, true);
+                readBack = RDMLib.RDMLib.Writer.SendAndRecievePackage<GetEffectAdjustPackage>(readBack, 500, 10);
 
-                if (getEff != null)
+                if (readBack != null)
                 {
                     bool allmatch = true;
                     // The loop is driven by the reply's count, so a reply with more values than
                     // EffectAdjustLastRecieved holds throws an index error. A shorter reply is
                     // compared only over its own length.
-                    for (int c = 0; c < getEff.CalibrationData.Count; c++)
+                    for (int c = 0; c < readBack.CalibrationData.Count; c++)
                     {
-                        allmatch &= getEff.CalibrationData[c] == EffectAdjustLastRecieved[c];
+                        allmatch &= readBack.CalibrationData[c] == EffectAdjustLastRecieved[c];
                     }
                     //Save worked if all match
                     if (allmatch)
