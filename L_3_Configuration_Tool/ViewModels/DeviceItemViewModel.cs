@@ -25,9 +25,9 @@ namespace L_3_Configuration_Tool.ViewModels
             List<string> data = new List<string>();
             // Distinct removes repeated personality entries so the combo box lists each one once;
             // the cast assumes every device given here implements IDMXPersonality.
-            foreach (DMXPersonality person in (dev as IDMXPersonality).DMXPersonalities.Distinct())
+            foreach (DMXPersonality personality in (dev as IDMXPersonality).DMXPersonalities.Distinct())
             {
-                data.Add(person.Name);
+                data.Add(personality.Name);
             }
             _DMXNamesList = new ObservableCollection<string>(data);
         }

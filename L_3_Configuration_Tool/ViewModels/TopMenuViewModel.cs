@@ -166,8 +166,8 @@ namespace L_3_Configuration_Tool.ViewModels
                 // taken from the first device.
                 if (App.SelectedDevices.All(d => d.ProductName.Equals(ProductName))) {
                     ObservableCollection<string> modeNames = new ObservableCollection<string>();
-                    foreach (var v in (App.SelectedDevices.First() as IDMXPersonality).DMXPersonalities.Distinct()) {
-                        modeNames.Add(v.ToString());
+                    foreach (var mode in (App.SelectedDevices.First() as IDMXPersonality).DMXPersonalities.Distinct()) {
+                        modeNames.Add(mode.ToString());
                     }
                     _availableDMXModes = new ObservableCollection<string>(modeNames);
                 } else {
@@ -220,8 +220,8 @@ namespace L_3_Configuration_Tool.ViewModels
                 // same order.
                 if (App.SelectedDevices.All(d => (d as IDmxLossFunction).DmxLossFunctions.SequenceEqual(DmxLossFunctions))) {
                     ObservableCollection<string> modeNames = new ObservableCollection<string>();
-                    foreach (var v in (App.SelectedDevices.First() as IDmxLossFunction).DmxLossFunctions.Distinct()) {
-                        modeNames.Add(v.ToString());
+                    foreach (var mode in (App.SelectedDevices.First() as IDmxLossFunction).DmxLossFunctions.Distinct()) {
+                        modeNames.Add(mode.ToString());
                     }
                     _availableDMXLossModes = new ObservableCollection<string>(modeNames);
                 } else {
@@ -271,8 +271,8 @@ namespace L_3_Configuration_Tool.ViewModels
                 List<DmxStartupFunction> DmxStartUpFunctions = (App.SelectedDevices.First() as IDmxStartupFunction).DmxStartupFunctions;
                 if (App.SelectedDevices.All(d => (d as IDmxStartupFunction).DmxStartupFunctions.SequenceEqual(DmxStartUpFunctions))) {
                     ObservableCollection<string> modeNames = new ObservableCollection<string>();
-                    foreach (var v in (App.SelectedDevices.First() as IDmxStartupFunction).DmxStartupFunctions.Distinct()) {
-                        modeNames.Add(v.ToString());
+                    foreach (var mode in (App.SelectedDevices.First() as IDmxStartupFunction).DmxStartupFunctions.Distinct()) {
+                        modeNames.Add(mode.ToString());
                     }
                     _availableDMXStartUpModes = new ObservableCollection<string>(modeNames);
                 } else {
@@ -359,8 +359,8 @@ namespace L_3_Configuration_Tool.ViewModels
                 // some device cannot be picked.
                 if (App.SelectedDevices.All(d => (d as IBaseWhite).BaseWhiteModes.SequenceEqual(baseWhiteModes))) {
                     ObservableCollection<string> modeNames = new ObservableCollection<string>();
-                    foreach (var v in (App.SelectedDevices.First() as IBaseWhite).BaseWhiteModes.Distinct()) {
-                        modeNames.Add(v.ToString());
+                    foreach (var mode in (App.SelectedDevices.First() as IBaseWhite).BaseWhiteModes.Distinct()) {
+                        modeNames.Add(mode.ToString());
                     }
                     _availableBaseWhiteModes = new ObservableCollection<string>(modeNames);
                 } else {
@@ -422,8 +422,8 @@ namespace L_3_Configuration_Tool.ViewModels
                     // The device with the fewest modes is chosen, but the check above only lets
                     // through selections whose counts all match. So this lists the first device's
                     // power limit modes; their names are not compared across devices.
-                    foreach (var v in (App.SelectedDevices.OrderBy(d => (d as L_3_Base).PowerLimitModes.Count()).First() as L_3_Base).PowerLimitModes.Distinct()) {
-                        modeNames.Add(v.ToString());
+                    foreach (var mode in (App.SelectedDevices.OrderBy(d => (d as L_3_Base).PowerLimitModes.Count()).First() as L_3_Base).PowerLimitModes.Distinct()) {
+                        modeNames.Add(mode.ToString());
                     }
                     _availablePowerLimitModes = new ObservableCollection<string>(modeNames);
                 } else {
@@ -511,8 +511,8 @@ namespace L_3_Configuration_Tool.ViewModels
                 List<FrequencyModeDescription> FrequencyModes = (App.SelectedDevices.First() as IFrequencyMode).FrequencyModes;
                 if (App.SelectedDevices.All(d => (d as IFrequencyMode).FrequencyModes.SequenceEqual(FrequencyModes))) {
                     ObservableCollection<string> modeNames = new ObservableCollection<string>();
-                    foreach (var v in (App.SelectedDevices.First() as IFrequencyMode).FrequencyModes.Distinct()) {
-                        modeNames.Add(v.ToString());
+                    foreach (var mode in (App.SelectedDevices.First() as IFrequencyMode).FrequencyModes.Distinct()) {
+                        modeNames.Add(mode.ToString());
                     }
                     _availableFrequencyModes = new ObservableCollection<string>(modeNames);
                 } else {
@@ -572,11 +572,11 @@ namespace L_3_Configuration_Tool.ViewModels
                 // The mask is narrowed only when every selected device is in the same frequency
                 // mode. Index 0 allows 305-2778 and index 1 allows 2441-22220. Any other index, or
                 // a mixed selection, gets the full 305-22220 range.
-                byte freq = (App.SelectedDevices.First() as IFrequencyMode).CurrentFrequencyMode.Index;
-                if (App.SelectedDevices.All(d => (d as IFrequencyMode).CurrentFrequencyMode.Index == freq)) {
-                    if (freq == 0)
+                byte modeIndex = (App.SelectedDevices.First() as IFrequencyMode).CurrentFrequencyMode.Index;
+                if (App.SelectedDevices.All(d => (d as IFrequencyMode).CurrentFrequencyMode.Index == modeIndex)) {
+                    if (modeIndex == 0)
                         return "{number:305-2778}";
-                    else if (freq == 1)
+                    else if (modeIndex == 1)
                         return "{number:2441-22220}";
                     else
                         return "{number:305-22220}";
