@@ -8,7 +8,7 @@ namespace EvdeDor.Models.Interfaces
         public static class PID
         {
             /// <summary>
-            /// "Minimum Values", the type that L_3_RGBW and L_3_TW give as 0.
+            /// "Minimum Values", the type Q_8, L_3_RGBW and L_3_TW list first.
             /// </summary>
             public const byte LED_MIN_VALUES = 0;
         }

@@ -20,7 +20,7 @@ namespace EvdeDor.Models.Products
         {
             new LedCalibrationTypes()
             {
-                Type = 0,
+                Type = RDMParameters.PID.LED_MIN_VALUES,
                 Name = "Minimum Values 4ft",
                 Pixels = new List<LedCalibrationPixel>()
                 {
