@@ -99,9 +99,10 @@ namespace RDMLib.Reader
                     {
                         var record = specific.First();
                         _queue.Remove(record);
-                        // A matching package with PortID 2 is still removed from the queue, but
-                        // the caller gets default(T) as if the wait had timed out.
-                        if(record.PortID == 2)
+                        // A matching NACK (a reply carries its response type where a request has
+                        // its port id) is still removed from the queue, but the caller gets
+                        // default(T) as if the wait had timed out.
+                        if(record.PortID == (byte)RDMEnums.RDM_ResponseType.E120_RESPONSE_TYPE_NACK_REASON)
                         {
                             return default(T);
                         }
